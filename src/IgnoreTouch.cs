@@ -1,0 +1,13 @@
+/*
+ * A Button whose raycast filter always rejects hits, so it never receives pointer input.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class IgnoreTouch : Button, ICanvasRaycastFilter
+{
+    public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+    {
+        return false;
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ShopBattleBoardClass : MonoBehaviour {
+
+	public ShopBattleManager sb;
+	public int id;
+
+	public Text names;
+	public Text limit;
+	public Text dest;
+	public Text value;
+	public Text present;
+
+	public Button buy;
+	public Image icon;
+	public Image mikounyuu;
+
+	public bool isProce;
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	public void ButtonSet() {
+		buy.onClick.AddListener(()=> {
+			if(isProce) {
+				return;
+			}
+			isProce = true;
+			sb.Buy(id);
+			Sound.PlaySe("Enter");
+		});
+	}
+
+	public void ButtonSetAAA() {
+		buy.onClick.AddListener(()=> {
+			if(isProce) {
+				return;
+			}
+			isProce = true;
+			sb.BuyAAA();
+			Sound.PlaySe("Enter");
+		});
+	}
+
+	public void ButtonSetBBB() {
+		buy.onClick.AddListener(()=> {
+			if(isProce) {
+				return;
+			}
+			isProce = true;
+			sb.BuyBBB();
+			Sound.PlaySe("Enter");
+		});
+	}
+}
