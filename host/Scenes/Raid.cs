@@ -1,0 +1,8 @@
+// Scenes and prefabs of the raid screens.
+using UnityEngine;
+
+public static partial class Scenes {
+    static void RegisterRaid() {
+        foreach (string name in new[] { "RAID", "RAID_BATTLE" }) Engine.RegisterScene(name, () => { });
+    }
+}
