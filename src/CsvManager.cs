@@ -344,8 +344,7 @@ public class CsvManager {
             int cost = int.Parse(values[1]);
             int num = int.Parse(values[2]);
 
-            // The columns hold cost then num, but the constructor receives them as (num, cost).
-            item[i] = new DairantoItem(num, cost);
+            item[i] = new DairantoItem(cost, num);
             i++;
         }
 
