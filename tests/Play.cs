@@ -45,7 +45,7 @@ public sealed class Play : IDisposable {
     }
 
     public void Dispose() {
-        Assert.Empty(Engine.Errors);
+        Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
         Engine.Reset();
         if (Directory.Exists(dir)) Directory.Delete(dir, true);
     }
