@@ -183,8 +183,8 @@ public class ShopBattleManager : BaseShopManager
             CreateConfirmPopup();
             return;
         }
-        SingletonMonoBehaviour<GameManager>.Instance.SetAttack();
         state.LimitUp(reinforce[id][state.limit].x_attack);
+        SingletonMonoBehaviour<GameManager>.Instance.SetAttack();
         InitObject();
     }
 
