@@ -348,7 +348,7 @@ public class RaidManager : MonoBehaviour
             if (itemIndex[point] > 0)
             {
                 BombItem[] data = CsvManager.ReadRaidItemBomb(point - 2);
-                constWkRate *= 1.00f - (data[itemIndex[point] - 1].percent / 100) * (index != (point + 0) % 2 ? 0.1f : 1f);
+                constWkRate *= 1.00f - (data[itemIndex[point] - 1].percent / 100f) * (index != (point + 0) % 2 ? 0.1f : 1f);
             }
         }
 
@@ -382,7 +382,7 @@ public class RaidManager : MonoBehaviour
         {
             if (itemIndex[i] != 0)
             {
-                constWkSummon *= 1 - (shoutaiData[itemIndex[i] - 1].percent / 100) * (index != (i + 0) % 2 ? 0.1f : 1f);
+                constWkSummon *= 1 - (shoutaiData[itemIndex[i] - 1].percent / 100f) * (index != (i + 0) % 2 ? 0.1f : 1f);
             }
         }
         return constWkSummon;
