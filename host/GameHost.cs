@@ -9,6 +9,9 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
+// Marks an object that lies over its earlier siblings, so that it takes their taps while it is active.
+public class Cover : MonoBehaviour { }
+
 public class GameHost {
     public const float FrameStep = 1f / 30f;
     public bool Paced;
@@ -44,12 +47,17 @@ public class GameHost {
         return null;
     }
 
-    // A tap: refused by a raycast filter on the object or above it, else the nearest button's onClick.
+    // A tap: refused by a raycast filter on the object or above it, or by an active cover over it,
+    // else the nearest button's onClick.
     public bool Click(string name, int n = 1) {
         GameObject go = Find(name, n);
         if (go == null) return false;
         for (Transform t = go.transform; t != null; t = t.parent) {
             if (t.GetComponents<ICanvasRaycastFilter>().Any(f => !f.IsRaycastLocationValid(Vector2.zero, null))) return false;
+            if (t.parent == null) continue;
+            for (int i = t.GetSiblingIndex() + 1; i < t.parent.childCount; i++) {
+                if (t.parent.GetChild(i).gameObject.activeSelf && t.parent.GetChild(i).GetComponent<Cover>() != null) return false;
+            }
         }
         Button b = Handler<Button>(go);
         if (b == null || !b.enabled || !b.interactable) return false;

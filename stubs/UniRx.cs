@@ -63,17 +63,22 @@ namespace UniRx {
             });
         }
 
-        // The value now, then each frame's value when it differs; ends with the object.
+        // The value now, then each frame's value when it differs, whether or not the object is active;
+        // ends when the object is destroyed.
         public static IObservable<R> ObserveEveryValueChanged<T, R>(this T target, Func<T, R> property) where T : Component {
             return Observable.Create<R>(observer => {
                 R last = property(target);
                 observer.OnNext(last);
-                return Triggers.ObservableTriggerExtensions.UpdateAsObservable(target).Subscribe(_ => {
+                Action tick = null;
+                tick = () => {
+                    if (!target) { Engine.EveryFrame -= tick; observer.OnCompleted(); return; }
                     R now = property(target);
                     if (EqualityComparer<R>.Default.Equals(now, last)) return;
                     last = now;
                     observer.OnNext(now);
-                });
+                };
+                Engine.EveryFrame += tick;
+                return Disposable.Create(() => Engine.EveryFrame -= tick);
             });
         }
 

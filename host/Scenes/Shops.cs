@@ -32,7 +32,7 @@ public static partial class Scenes {
         lb.boss = Ui.Label("boss", lb.transform);
         lb.value = Ui.Label("value", lb.transform);
         lb.buy = Ui.Btn("LevelBuy", lb.transform);
-        lb.black = Ui.Img("black", lb.transform).gameObject;
+        lb.black = Ui.Obj("black", lb.transform, typeof(Image), typeof(Cover));
         lb.black.SetActive(false);
         ShopFarmManager sf = Shop<ShopFarmManager>(canvas);
         lb.sf = sf;
@@ -52,7 +52,7 @@ public static partial class Scenes {
         b.reward = Ui.Label("reward", go.transform);
         b.value = Ui.Label("value", go.transform);
         b.buy = Ui.Btn("buy", go.transform);
-        b.black = Ui.Img("black", go.transform).gameObject;
+        b.black = Ui.Obj("black", go.transform, typeof(Image), typeof(Cover));
         b.black.SetActive(false);
         return go;
     }

@@ -55,7 +55,10 @@ public static partial class Scenes {
         GameObject go = Ui.Obj("Welcome", null, typeof(Image), typeof(WelcomPopClass));
         WelcomPopClass w = go.GetComponent<WelcomPopClass>();
         w.close = new List<Button> { Black(go.transform, "close") };
+        Ui.Label("welcome", go.transform).gameObject.AddComponent<MessageClass>().index = 13;
         w.num = Ui.Label("num", go.transform);
+        w.num.gameObject.AddComponent<Shadow>();
+        w.num.gameObject.AddComponent<ShadowAlphaAdapter>();
         w.ContinueTime_num = Ui.Label("ContinueTime_num", go.transform);
         w.Extension = Ui.Btn("Extension", go.transform);
         return go;

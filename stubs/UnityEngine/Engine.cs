@@ -34,6 +34,8 @@ namespace UnityEngine {
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static readonly List<MonoBehaviour> awakeQueue = new List<MonoBehaviour>();
         static int building;
+        // Per-frame work that is tied to no object (UniRx's ObserveEveryValueChanged), after the Updates.
+        internal static event Action EveryFrame;
 
         public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
         public static void RegisterPrefab(string path, Func<GameObject> factory) { prefabs[path] = factory; }
@@ -192,6 +194,7 @@ namespace UnityEngine {
             foreach (MonoBehaviour mb in behaviours.ToArray()) {
                 if (mb.started && mb.enabled && Live(mb)) Send(mb, "Update");
             }
+            EveryFrame?.Invoke();
             foreach (Coroutine co in coroutines.ToArray()) {
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) Finish(co);
@@ -245,6 +248,7 @@ namespace UnityEngine {
             loadQueue.Clear();
             awakeQueue.Clear();
             Errors.Clear();
+            EveryFrame = null;
             QuitRequested = quitPending = false;
             Debug.Logged.Clear();
             FrameCount = 0;
