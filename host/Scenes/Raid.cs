@@ -3,6 +3,6 @@ using UnityEngine;
 
 public static partial class Scenes {
     static void RegisterRaid() {
-        foreach (string name in new[] { "RAID", "RAID_BATTLE" }) Engine.RegisterScene(name, () => { });
+        foreach (string name in new[] { "RAID" }) Engine.RegisterScene(name, () => { });
     }
 }
