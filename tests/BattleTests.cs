@@ -1,0 +1,154 @@
+// The battle (J05) and the raid battle (J08) through their scenes, and the rules they rest on.
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class BattleTests {
+    static BossStateClass Boss { get { return BossStateManager.Instance.boss_state; } }
+    static RaidBossStateClass Raid { get { return BossStateManager.Instance.raid_boss_state; } }
+
+    static void WaitFor(Play play, System.Func<bool> done, float seconds) {
+        for (float t = 0; !done(); t += GameHost.FrameStep) {
+            Assert.True(t < seconds, "timed out");
+            play.Wait(GameHost.FrameStep);
+        }
+    }
+
+    static string Text(Play play, string name) {
+        return System.Text.RegularExpressions.Regex.Replace(play.Text<Text>(name).text, "<[^>]*>", "");
+    }
+
+    // The enemy on screen dies to the next tap.
+    static void Kill(Play play) {
+        WaitFor(play, () => Play.Get<NormalBattleManager>().isBattle, 6f);
+        Boss.hp.Reset();
+        play.Tap("player");
+        play.Wait(1.5f);
+    }
+
+    static void OpenRaid(Play play, int level, int power, params int[] items) {
+        BossStateManager.Instance.raid_boss_state = new RaidBossStateClass(1);
+        for (int i = 1; i < level; i++) Raid.LevelUp();
+        for (int i = 0; i < items.Length; i++) BossStateManager.Instance.raid_item.index[i] = items[i];
+        CharaStateManager.Instance.chara[0].calculated = new BigInt(power);
+        play.Open(SceneManager.STATE.RAID_BATTLE);
+    }
+
+    [Fact]
+    public void J05_TapsAndCharactersBeatTheEnemiesThenTheBossAndTheNextStageStarts() {
+        using (var play = new Play()) {
+            play.Open(SceneManager.STATE.BATTLE);
+            Assert.Equal("01.", Text(play, "prefac_num"));
+            Assert.Equal("03", Text(play, "rest_count"));
+            Assert.Equal("北海道", Text(play, "prefacture"));
+            WaitFor(play, () => Play.Get<NormalBattleManager>().isBattle, 6f);
+            BigInt hp = new BigInt(Boss.hp), money = new BigInt(GameManager.Instance.GetMoney());
+            play.Tap("player");
+            play.Wait(0.1f);
+            Assert.True(hp.IsGreaterEqual(Boss.hp) && !hp.IsEqual(Boss.hp));
+            Assert.False(money.IsGreaterEqual(GameManager.Instance.GetMoney()));
+            Assert.Equal("1", Text(play, "Damage"));
+            Assert.NotNull(play.Find("Effect"));
+            play.Wait(6f);
+            Assert.True(CharaStateManager.Instance.chara[0].sum.GetInt() > 0);
+
+            Boss.small_count = 1;
+            Kill(play);
+            Assert.True(Play.Get<EnemyClass>().isBoss);
+            Assert.NotNull(play.Find("warning"));
+            Assert.Null(play.Find("rest_count"));
+            Assert.Equal(100, Boss.hp.GetInt());
+            play.Wait(4f);
+            Assert.Null(play.Find("warning"));
+
+            money = new BigInt(GameManager.Instance.GetMoney());
+            Kill(play);
+            Assert.Equal("10", Text(play, "earned"));
+            Assert.Equal("農園を広げに行く", Text(play, "farmGo_text"));
+            Assert.True(GameManager.Instance.GetMoney().GetInt() >= money.GetInt() + 1 + 10);
+            play.Tap("SuccessBg");
+            play.Wait(1f);
+            Assert.Equal(2, Boss.id);
+            Assert.Equal("青森県", Text(play, "prefacture"));
+            Assert.Equal("03", Text(play, "rest_count"));
+            play.Wait(10f);
+            Assert.Equal(2, StateFileManager.Instance.LoadBossState().id);
+        }
+    }
+
+    [Fact]
+    public void ChangeEnemyBringsAStrongerEnemyAndTheRewardFollowsAttackAndFarmLevel() {
+        using (var play = new Play()) {
+            play.Open(SceneManager.STATE.BATTLE);
+            Kill(play);
+            Assert.False(Play.Get<EnemyClass>().isBoss);
+            Assert.Equal(2, Boss.small_count);
+            // 10 x 1.15f, rounded.
+            Assert.Equal(11, Boss.max_hp.GetInt());
+            Assert.Equal("02", Text(play, "rest_count"));
+
+            GameManager.Instance.p_state.FarmLevel = 1;
+            GameManager.Instance.p_state.attack = new BigInt(7);
+            Boss.small_count = 0;
+            Kill(play);
+            Assert.Equal("70", Text(play, "earned"));
+            Assert.Null(play.Find("farmGo"));
+            Assert.Equal("農園はまだ広げられません", Text(play, "farmGo_text"));
+            play.Tap("SuccessBg");
+
+            GameManager.Instance.p_state.FarmLevel = 0;
+            Boss.small_count = 0;
+            Kill(play);
+            Assert.Equal(3, Boss.id);
+            play.Tap("farmGo");
+            play.Wait(1f);
+            Assert.Equal(SceneManager.SHOP_STATE.S_FARM, SceneManager.Instance.s_state);
+            Assert.Equal(SceneManager.STATE.SHOP, SceneManager.Instance.state);
+        }
+    }
+
+    [Fact]
+    public void J08_ASummonCutsTheRaidBossTheCharactersWinAndThePopupLeadsBackToRaid() {
+        using (var play = new Play()) {
+            BigInt sp = new BigInt(GameManager.Instance.p_state.RaidPoint);
+            OpenRaid(play, 1, 3000, 1);
+            Assert.Equal(9000, Raid.hp.GetInt());
+            Assert.True(play.Text<Image>("summon").enabled);
+            Assert.Equal("あと10秒", Text(play, "time"));
+            WaitFor(play, () => Text(play, "time") == "あと9秒", 5f);
+            Assert.True(Raid.hp.GetInt() < 9000);
+            WaitFor(play, () => play.Find("Success") != null, 4f);
+            Assert.True(CharaStateManager.Instance.chara[0].sum.GetInt() > 0);
+            Assert.Equal("200", Text(play, "earned"));
+            sp.Add(new BigInt(200));
+            Assert.True(sp.IsEqual(GameManager.Instance.p_state.RaidPoint));
+            Assert.Equal(2, Raid.level);
+            Assert.Equal(20000, Raid.hp.GetInt());
+            play.Wait(GameHost.FrameStep);
+            play.Tap("SuccessBg");
+            play.Wait(1f);
+            Assert.Equal(SceneManager.STATE.RAID, SceneManager.Instance.state);
+            Assert.Null(play.Find("RaidBattleCanvas"));
+        }
+    }
+
+    [Fact]
+    public void RaidItemsWorkInFullOnTheirBossATenthOnTheOtherAndTimeOutLeadsBack() {
+        using (var play = new Play()) {
+            BigInt sp = new BigInt(GameManager.Instance.p_state.RaidPoint);
+            // Summons 1 and 2; for boss 1 power +1, HP -10%, damage x5; for boss 2 power +3, HP -30%.
+            OpenRaid(play, 4, 100, 1, 1, 0, 1, 1, 1, 3, 3);
+            Assert.Equal(80000 * 9 / 10 * 99 / 100, Raid.hp.GetInt());
+            var bm = Play.Get<RaidBattleManager>();
+            WaitFor(play, () => bm.isBattle, 5f);
+            // 71280 x 0.9 x 0.97, less 100 x (1 + 1 + 0.3) x 5.
+            Assert.Equal(62227 - 1150, Raid.hp.GetInt());
+            play.Wait(8f);
+            Assert.True(Raid.hp.GetInt() < 61077);
+            Assert.Equal(SceneManager.STATE.RAID_BATTLE, SceneManager.Instance.state);
+            WaitFor(play, () => SceneManager.Instance.state == SceneManager.STATE.RAID, 5f);
+            Assert.Equal(4, Raid.level);
+            Assert.True(sp.IsEqual(GameManager.Instance.p_state.RaidPoint));
+        }
+    }
+}
