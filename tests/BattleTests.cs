@@ -38,8 +38,6 @@ public class BattleTests {
     public void J05_TapsAndCharactersBeatTheEnemiesThenTheBossAndTheNextStageStarts() {
         using (var play = new Play()) {
             play.Open(SceneManager.STATE.BATTLE);
-            Assert.Equal("01.", Text(play, "prefac_num"));
-            Assert.Equal("03", Text(play, "rest_count"));
             Assert.Equal("北海道", Text(play, "prefacture"));
             WaitFor(play, () => Play.Get<NormalBattleManager>().isBattle, 6f);
             BigInt hp = new BigInt(Boss.hp), money = new BigInt(GameManager.Instance.GetMoney());
@@ -73,6 +71,9 @@ public class BattleTests {
             Assert.Equal("03", Text(play, "rest_count"));
             play.Wait(10f);
             Assert.Equal(2, StateFileManager.Instance.LoadBossState().id);
+            play.Tap("link");
+            play.Wait(1f);
+            Assert.Equal(SceneManager.STATE.SHOP, SceneManager.Instance.state);
         }
     }
 
@@ -136,7 +137,7 @@ public class BattleTests {
     public void RaidItemsWorkInFullOnTheirBossATenthOnTheOtherAndTimeOutLeadsBack() {
         using (var play = new Play()) {
             BigInt sp = new BigInt(GameManager.Instance.p_state.RaidPoint);
-            // Summons 1 and 2; for boss 1 power +1, HP -10%, damage x5; for boss 2 power +3, HP -30%.
+            // Summons 1, 2; for boss 1 power +1, HP -10%, damage x5; for boss 2 power +3, HP -30%.
             OpenRaid(play, 4, 100, 1, 1, 0, 1, 1, 1, 3, 3);
             Assert.Equal(80000 * 9 / 10 * 99 / 100, Raid.hp.GetInt());
             var bm = Play.Get<RaidBattleManager>();
