@@ -4,7 +4,6 @@ using UnityEngine.UI;
 
 public static partial class Scenes {
     static void RegisterRaid() {
-        foreach (string name in new[] { "RAID" }) Engine.RegisterScene(name, () => { });
         Engine.RegisterScene("RAID", RaidPage);
         Engine.RegisterPrefab("Prefabs/Raid/Result", DairantoResult);
         Engine.RegisterPrefab("Prefabs/Raid/RaidResult", RaidResult);
