@@ -103,9 +103,9 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
 
     public IEnumerator StartDamage()
     {
+        isBattle = true;
         StartCoroutine(AttackByBomb());
         yield return null;
-        isBattle = true;
 
         yield return new WaitForSeconds(1f);
         enemyClass.enabled = true;
@@ -150,7 +150,7 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
             if (indexss[tmp_i] > 0)
             {
                 BombItem[] bombss = CsvManager.ReadRaidItemBomb(tmp_i - 2);
-                BigInt tmp = attack;
+                BigInt tmp = new BigInt(attack);
                 tmp.Mul(bombss[indexss[tmp_i] - 1].damage * ((index == (tmp_i + 1) % 2) ? 1f : 0.1f));
 
                 if (!SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.CheckAndSub(tmp))

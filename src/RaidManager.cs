@@ -365,7 +365,7 @@ public class RaidManager : MonoBehaviour
             if (itemIndex[point] > 0)
             {
                 BombItem[] data = CsvManager.ReadRaidItemBomb(point - 2);
-                BigInt wk = attack;
+                BigInt wk = new BigInt(attack);
                 wk.Mul(data[itemIndex[point] - 1].damage * (index != (point + 1) % 2 ? 0.1f : 1f));
                 constWkDamage.Add(wk);
             }

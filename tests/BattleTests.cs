@@ -145,11 +145,22 @@ public class BattleTests {
             // 71280 x 0.9 x 0.97, less 100 x (1 + 1 + 0.3) x 5.
             Assert.Equal(62227 - 1150, Raid.hp.GetInt());
             play.Wait(8f);
-            Assert.True(Raid.hp.GetInt() < 61077);
+            Assert.InRange(61077 - Raid.hp.GetInt(), 1600, 2600);
             Assert.Equal(SceneManager.STATE.RAID_BATTLE, SceneManager.Instance.state);
             WaitFor(play, () => SceneManager.Instance.state == SceneManager.STATE.RAID, 5f);
             Assert.Equal(4, Raid.level);
             Assert.True(sp.IsEqual(GameManager.Instance.p_state.RaidPoint));
+        }
+    }
+
+    [Fact]
+    public void DamageBombThatBeatsTheBossWinsOnce() {
+        using (var play = new Play()) {
+            OpenRaid(play, 1, 1000, 0, 0, 0, 0, 0, 3);
+            WaitFor(play, () => play.Find("SuccessBg") != null, 5f);
+            play.Wait(2f);
+            Assert.Equal(2, Raid.level);
+            Assert.True(GameManager.Instance.p_state.RaidPoint.IsEqual(new BigInt(200)));
         }
     }
 }
