@@ -117,7 +117,7 @@ namespace UnityEngine {
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName, object value = null) {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName);
+            MethodInfo m = Engine.FindMethod(GetType(), methodName, value == null ? Type.EmptyTypes : new[] { value.GetType() });
             var routine = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
             return Engine.StartCoroutine(this, routine, methodName);
         }
