@@ -321,11 +321,7 @@ public class ReinforceManager : MonoBehaviour {
 			chr.LevelUp(reinforce[i][chr.limit - 1].power_up,bonus);
 		}
 		
-		if(chr.level == reinforce[i][chr.limit - 1].max_level) {
-			if(chr.limit == reinforce[i].Length) {
-				return;
-			}
-			
+		if(chr.level == reinforce[i][chr.limit - 1].max_level && chr.limit < reinforce[i].Length) {
 			chr.price.Set(reinforce[i][chr.limit].release_price);
 		}
 		
