@@ -1,7 +1,9 @@
 /*
  * While held, and while its list is not being dragged, invokes onLongPress after a short hold and
- * then at a steady interval, until released or until EndPress.
+ * then at a steady interval, until released, EndPress, or its object is deactivated (which stops
+ * the coroutine; a release on an inactive object never arrives).
  */
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -12,12 +14,10 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     public UnityEvent onLongPress = new UnityEvent();
     public float holdTime = 0.5f;
     public float interval = 0.1f;
-    private bool isPress;
-    private float timer;
 
     public void OnPointerDown(PointerEventData eventData) {
-        isPress = true;
-        timer = -holdTime;
+        EndPress();
+        StartCoroutine("Press");
     }
 
     public void OnPointerUp(PointerEventData eventData) {
@@ -25,14 +25,18 @@ public class LongPressButton : MonoBehaviour, IPointerDownHandler, IPointerUpHan
     }
 
     public void EndPress() {
-        isPress = false;
+        StopCoroutine("Press");
     }
 
-    void Update() {
-        if (!isPress || (scroll && scroll.CheckPressedStill(this))) return;
-        timer += Time.deltaTime;
-        if (timer < interval) return;
-        timer = 0f;
-        onLongPress.Invoke();
+    IEnumerator Press() {
+        float timer = -holdTime;
+        while (true) {
+            yield return null;
+            if (scroll && scroll.CheckPressedStill(this)) continue;
+            timer += Time.deltaTime;
+            if (timer < interval) continue;
+            timer = 0f;
+            onLongPress.Invoke();
+        }
     }
 }
