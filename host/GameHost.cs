@@ -47,18 +47,22 @@ public class GameHost {
         return null;
     }
 
-    // A tap: refused by a raycast filter on the object or above it, or by an active cover over it,
-    // else the nearest button's onClick.
-    public bool Click(string name, int n = 1) {
-        GameObject go = Find(name, n);
-        if (go == null) return false;
+    // Whether a raycast filter on the object or above it, or an active cover over it, takes its taps.
+    static bool Blocked(GameObject go) {
         for (Transform t = go.transform; t != null; t = t.parent) {
-            if (t.GetComponents<ICanvasRaycastFilter>().Any(f => !f.IsRaycastLocationValid(Vector2.zero, null))) return false;
+            if (t.GetComponents<ICanvasRaycastFilter>().Any(f => !f.IsRaycastLocationValid(Vector2.zero, null))) return true;
             if (t.parent == null) continue;
             for (int i = t.GetSiblingIndex() + 1; i < t.parent.childCount; i++) {
-                if (t.parent.GetChild(i).gameObject.activeSelf && t.parent.GetChild(i).GetComponent<Cover>() != null) return false;
+                if (t.parent.GetChild(i).gameObject.activeSelf && t.parent.GetChild(i).GetComponent<Cover>() != null) return true;
             }
         }
+        return false;
+    }
+
+    // A tap: the nearest button's onClick, unless something takes the tap first.
+    public bool Click(string name, int n = 1) {
+        GameObject go = Find(name, n);
+        if (go == null || Blocked(go)) return false;
         Button b = Handler<Button>(go);
         if (b == null || !b.enabled || !b.interactable) return false;
         b.onClick.Invoke();
@@ -79,7 +83,7 @@ public class GameHost {
             case "press":
             case "release":
             case "drag":
-                if (go == null) { result = "not found: " + arg; break; }
+                if (go == null || Blocked(go)) { result = "no touch on " + arg; break; }
                 if (w[0] == "press") Handler<IPointerDownHandler>(go)?.OnPointerDown(data);
                 if (w[0] == "release") Handler<IPointerUpHandler>(go)?.OnPointerUp(data);
                 if (w[0] != "drag") break;
@@ -110,7 +114,7 @@ public class GameHost {
             for (Transform p = t.parent; p != null; p = p.parent) depth++;
             sb.Append(new string(' ', depth * 2)).Append(t.name);
             if (text != null) sb.Append(" \"").Append(Regex.Replace(text.text, "<[^>]*>", "").Replace("\n", "\\n")).Append('"');
-            if (button != null && button.enabled) sb.Append(" [tap]");
+            if (button != null && button.enabled && !Blocked(t.gameObject)) sb.Append(" [tap]");
             sb.Append('\n');
         }
         AudioSource music = UnityEngine.Object.FindObjectsOfType<AudioSource>().FirstOrDefault(a => a.loop && a.isPlaying);

@@ -76,15 +76,8 @@ public static partial class Scenes {
         b.buy = b.buy_btn.GetComponent<Image>();
         b.buy_btn.gameObject.AddComponent<LongPressButton>().onLongPress.AddListener(b.SetBuyIsPress);
         // The dim cover shown while money falls short of the price; it lies over the board's buttons.
-        b.enable = Ui.Img("enable", t).gameObject;
+        b.enable = Ui.Obj("enable", t, typeof(Image), typeof(Cover));
         b.enable.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.5f);
-        go.AddComponent<BoardCover>().cover = b.enable;
         return go;
-    }
-
-    // The editor's overlap of the cover and the buttons: while shown, the cover takes their taps.
-    class BoardCover : Component, ICanvasRaycastFilter {
-        public GameObject cover;
-        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return !cover.activeSelf; }
     }
 }
