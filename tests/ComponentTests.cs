@@ -43,4 +43,16 @@ public class ComponentTests {
             Assert.Equal(4, GameManager.Instance.money_text.PopulateMesh().currentVertCount);
         }
     }
+
+    [Fact]
+    public void SortingLayerSetsItsRenderersLayerAndOrder() {
+        using (var play = new Play()) {
+            play.Open(SceneManager.STATE.BATTLE);
+            Renderer renderer = play.Find("ss").GetComponent<Renderer>();
+            Assert.Equal("Chara", renderer.sortingLayerName);
+            Assert.Equal(1, renderer.sortingOrder);
+            play.Find("ss").GetComponent<SortingLayer>().OrderInLayer = 5;
+            Assert.Equal(5, renderer.sortingOrder);
+        }
+    }
 }

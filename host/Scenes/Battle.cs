@@ -76,7 +76,9 @@ public static partial class Scenes {
 
     static GameObject SSChara(int id) {
         GameObject go = Ui.Obj("chara" + id, null, typeof(BattleSSCharaClass));
-        Ui.Obj("ss", go.transform, typeof(Script_SpriteStudio_PartsRoot), typeof(Renderer), typeof(SortingLayer));
+        GameObject ss = Ui.Obj("ss", go.transform, typeof(Script_SpriteStudio_PartsRoot), typeof(Renderer), typeof(SortingLayer));
+        Ui.Set(ss.GetComponent<SortingLayer>(), "layerName", "Chara");
+        Ui.Set(ss.GetComponent<SortingLayer>(), "orderInLayer", id);
         return go;
     }
 
