@@ -7,20 +7,9 @@ public class BattleTests {
     static BossStateClass Boss { get { return BossStateManager.Instance.boss_state; } }
     static RaidBossStateClass Raid { get { return BossStateManager.Instance.raid_boss_state; } }
 
-    static void WaitFor(Play play, System.Func<bool> done, float seconds) {
-        for (float t = 0; !done(); t += GameHost.FrameStep) {
-            Assert.True(t < seconds, "timed out");
-            play.Wait(GameHost.FrameStep);
-        }
-    }
-
-    static string Text(Play play, string name) {
-        return System.Text.RegularExpressions.Regex.Replace(play.Text<Text>(name).text, "<[^>]*>", "");
-    }
-
     // The enemy on screen dies to the next tap.
     static void Kill(Play play) {
-        WaitFor(play, () => Play.Get<NormalBattleManager>().isBattle, 6f);
+        play.WaitFor(() => Play.Get<NormalBattleManager>().isBattle, 6f);
         Boss.hp.Reset();
         play.Tap("player");
         play.Wait(1.5f);
@@ -38,14 +27,14 @@ public class BattleTests {
     public void J05_TapsAndCharactersBeatTheEnemiesThenTheBossAndTheNextStageStarts() {
         using (var play = new Play()) {
             play.Open(SceneManager.STATE.BATTLE);
-            Assert.Equal("北海道", Text(play, "prefacture"));
-            WaitFor(play, () => Play.Get<NormalBattleManager>().isBattle, 6f);
+            Assert.Equal("北海道", play.Shown("prefacture"));
+            play.WaitFor(() => Play.Get<NormalBattleManager>().isBattle, 6f);
             BigInt hp = new BigInt(Boss.hp), money = new BigInt(GameManager.Instance.GetMoney());
             play.Tap("player");
             play.Wait(0.1f);
             Assert.True(hp.IsGreaterEqual(Boss.hp) && !hp.IsEqual(Boss.hp));
             Assert.False(money.IsGreaterEqual(GameManager.Instance.GetMoney()));
-            Assert.Equal("1", Text(play, "Damage"));
+            Assert.Equal("1", play.Shown("Damage"));
             Assert.NotNull(play.Find("Effect"));
             play.Wait(6f);
             Assert.True(CharaStateManager.Instance.chara[0].sum.GetInt() > 0);
@@ -61,14 +50,14 @@ public class BattleTests {
 
             money = new BigInt(GameManager.Instance.GetMoney());
             Kill(play);
-            Assert.Equal("10", Text(play, "earned"));
-            Assert.Equal("農園を広げに行く", Text(play, "farmGo_text"));
+            Assert.Equal("10", play.Shown("earned"));
+            Assert.Equal("農園を広げに行く", play.Shown("farmGo_text"));
             Assert.True(GameManager.Instance.GetMoney().GetInt() >= money.GetInt() + 1 + 10);
             play.Tap("SuccessBg");
             play.Wait(1f);
             Assert.Equal(2, Boss.id);
-            Assert.Equal("青森県", Text(play, "prefacture"));
-            Assert.Equal("03", Text(play, "rest_count"));
+            Assert.Equal("青森県", play.Shown("prefacture"));
+            Assert.Equal("03", play.Shown("rest_count"));
             play.Wait(10f);
             Assert.Equal(2, StateFileManager.Instance.LoadBossState().id);
             play.Tap("link");
@@ -86,15 +75,15 @@ public class BattleTests {
             Assert.Equal(2, Boss.small_count);
             // 10 x 1.15f, rounded.
             Assert.Equal(11, Boss.max_hp.GetInt());
-            Assert.Equal("02", Text(play, "rest_count"));
+            Assert.Equal("02", play.Shown("rest_count"));
 
             GameManager.Instance.p_state.FarmLevel = 1;
             GameManager.Instance.p_state.attack = new BigInt(7);
             Boss.small_count = 0;
             Kill(play);
-            Assert.Equal("70", Text(play, "earned"));
+            Assert.Equal("70", play.Shown("earned"));
             Assert.Null(play.Find("farmGo"));
-            Assert.Equal("農園はまだ広げられません", Text(play, "farmGo_text"));
+            Assert.Equal("農園はまだ広げられません", play.Shown("farmGo_text"));
             play.Tap("SuccessBg");
 
             GameManager.Instance.p_state.FarmLevel = 0;
@@ -115,12 +104,12 @@ public class BattleTests {
             OpenRaid(play, 1, 3000, 1);
             Assert.Equal(9000, Raid.hp.GetInt());
             Assert.True(play.Text<Image>("summon").enabled);
-            Assert.Equal("あと10秒", Text(play, "time"));
-            WaitFor(play, () => Text(play, "time") == "あと9秒", 5f);
+            Assert.Equal("あと10秒", play.Shown("time"));
+            play.WaitFor(() => play.Shown("time") == "あと9秒", 5f);
             Assert.True(Raid.hp.GetInt() < 9000);
-            WaitFor(play, () => play.Find("Success") != null, 4f);
+            play.WaitFor(() => play.Find("Success") != null, 4f);
             Assert.True(CharaStateManager.Instance.chara[0].sum.GetInt() > 0);
-            Assert.Equal("200", Text(play, "earned"));
+            Assert.Equal("200", play.Shown("earned"));
             sp.Add(new BigInt(200));
             Assert.True(sp.IsEqual(GameManager.Instance.p_state.RaidPoint));
             Assert.Equal(2, Raid.level);
@@ -141,13 +130,13 @@ public class BattleTests {
             OpenRaid(play, 4, 100, 1, 1, 0, 1, 1, 1, 3, 3);
             Assert.Equal(80000 * 9 / 10 * 99 / 100, Raid.hp.GetInt());
             var bm = Play.Get<RaidBattleManager>();
-            WaitFor(play, () => bm.isBattle, 5f);
+            play.WaitFor(() => bm.isBattle, 5f);
             // 71280 x 0.9 x 0.97, less 100 x (1 + 1 + 0.3) x 5.
             Assert.Equal(62227 - 1150, Raid.hp.GetInt());
             play.Wait(8f);
             Assert.InRange(61077 - Raid.hp.GetInt(), 1600, 2600);
             Assert.Equal(SceneManager.STATE.RAID_BATTLE, SceneManager.Instance.state);
-            WaitFor(play, () => SceneManager.Instance.state == SceneManager.STATE.RAID, 5f);
+            play.WaitFor(() => SceneManager.Instance.state == SceneManager.STATE.RAID, 5f);
             Assert.Equal(4, Raid.level);
             Assert.True(sp.IsEqual(GameManager.Instance.p_state.RaidPoint));
         }
@@ -157,7 +146,7 @@ public class BattleTests {
     public void DamageBombThatBeatsTheBossWinsOnce() {
         using (var play = new Play()) {
             OpenRaid(play, 1, 1000, 0, 0, 0, 0, 0, 3);
-            WaitFor(play, () => play.Find("SuccessBg") != null, 5f);
+            play.WaitFor(() => play.Find("SuccessBg") != null, 5f);
             play.Wait(2f);
             Assert.Equal(2, Raid.level);
             Assert.True(GameManager.Instance.p_state.RaidPoint.IsEqual(new BigInt(200)));

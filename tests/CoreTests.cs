@@ -33,7 +33,7 @@ public class CoreTests {
             PlayerState back = GameManager.Instance.p_state;
             Assert.Equal(1234, back.Stone);
             Assert.Equal(state.UUID, back.UUID);
-            Assert.Equal("1,234,000,567", System.Text.RegularExpressions.Regex.Replace(state.money.GetStr(), "<[^>]*>", ""));
+            Assert.Equal("1,234,000,567", Play.Strip(state.money.GetStr()));
         }
     }
 }

@@ -42,7 +42,7 @@ public class FarmTests {
             money.Add(new BigInt(8 * 262 + 91 * 10));
             Assert.True(gm.GetMoney().IsEqual(money));
             Assert.Equal("8", play.Text<Text>("combo_count").text);
-            Assert.Equal("2,096", Regex.Replace(play.Text<Text>("combo_money").text, "<[^>]*>", ""));
+            Assert.Equal("2,096", Play.Strip(play.Text<Text>("combo_money").text));
             play.Tap("SISETSU");
             play.Wait(1f);
             Assert.Equal(SceneManager.STATE.SHOP, SceneManager.Instance.state);

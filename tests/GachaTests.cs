@@ -21,13 +21,10 @@ public class GachaTests {
         return p;
     }
 
-    static string Strip(string s) { return Regex.Replace(s, "<[^>]*>", ""); }
-
-    static string Shown(Play play, string name, int n = 1) { return Strip(play.Find(name, n).GetComponent<Text>().text); }
 
     static string Board(Play play, string board, string label) {
         GachaResultBoard b = play.Find(board).GetComponent<GachaResultBoard>();
-        return Strip((label == "count" ? b.count : b.percent).text);
+        return Play.Shown(label == "count" ? b.count : b.percent);
     }
 
     static readonly string[] Kinds = { "result_big", "result_large", "result_middle", "result_small" };
@@ -36,23 +33,23 @@ public class GachaTests {
     public void DrawSpendsSpRaisesBonusAndAttackAndAwakeningSpendsSp() {
         using (var play = new Play()) {
             PlayerState p = Enter(play, 1100);
-            Assert.Equal("1,100 SP", Shown(play, "point"));
-            Assert.Equal("1", Shown(play, "gacha_level"));
-            Assert.Equal("10", Shown(play, "gacha_rest"));
-            Assert.Equal("11回", Shown(play, "some_count"));
+            Assert.Equal("1,100 SP", play.Shown("point"));
+            Assert.Equal("1", play.Shown("gacha_level"));
+            Assert.Equal("10", play.Shown("gacha_rest"));
+            Assert.Equal("11回", play.Shown("some_count"));
             Assert.Equal(20, play.Find("contents").transform.childCount);
-            Assert.Equal("1,000", Shown(play, "stone", 1));
+            Assert.Equal("1,000", play.Shown("stone", 1));
             Assert.Null(play.Find("result_attack"));
-            string before = Strip(GameManager.Instance.GetAttack().GetStr(false, false));
+            string before = Play.Strip(GameManager.Instance.GetAttack().GetStr(false, false));
 
             play.Tap("one_button");
             play.Wait(1.5f);
-            Assert.Equal("1,000 SP", Shown(play, "point"));
-            Assert.Equal("9", Shown(play, "gacha_rest"));
+            Assert.Equal("1,000 SP", play.Shown("point"));
+            Assert.Equal("9", play.Shown("gacha_rest"));
             int bonus = p.gacha_bonus.GetInt();
             Assert.InRange(bonus, 101, 150);
             Assert.Equal(before + " /秒", Board(play, "result_attack", "count"));
-            Assert.Equal(Strip(GameManager.Instance.GetAttack().GetStr(false, false)) + " /秒", Board(play, "result_attack", "percent"));
+            Assert.Equal(Play.Strip(GameManager.Instance.GetAttack().GetStr(false, false)) + " /秒", Board(play, "result_attack", "percent"));
             Assert.Equal(20000 * bonus / 100, GameManager.Instance.GetAttack().GetInt());
             string kind = Assert.Single(Kinds, k => play.Find(k) != null);
             Assert.Equal("× 1", Board(play, kind, "count"));
@@ -60,18 +57,18 @@ public class GachaTests {
 
             play.Tap("awaken", 1);
             CharaState mike = CharaStateManager.Instance.chara[0];
-            Assert.Equal("0 SP", Shown(play, "point"));
+            Assert.Equal("0 SP", play.Shown("point"));
             Assert.True(mike.isEvl);
             Assert.Equal((int)System.Math.Round(15000 * bonus / 100.0), mike.calculated.GetInt());
-            Assert.Equal(" - ", Shown(play, "stone", 1));
+            Assert.Equal(" - ", play.Shown("stone", 1));
             Assert.Equal(Color.white, play.Find("chara1", 1).GetComponent<Image>().color);
 
             p.RaidPoint = new BigInt(1999);
             play.Tap("awaken", 1);
             play.Tap("awaken", 2);
-            Assert.Equal("1,999 SP", Shown(play, "point"));
+            Assert.Equal("1,999 SP", play.Shown("point"));
             Assert.False(CharaStateManager.Instance.chara[1].isEvl);
-            Assert.Equal("2,000", Shown(play, "stone", 2));
+            Assert.Equal("2,000", play.Shown("stone", 2));
 
             play.Tap("back");
             play.Wait(1.5f);
@@ -84,17 +81,17 @@ public class GachaTests {
     public void ManyDrawsStepTheLevelAtItsCountAndTooLittleSpDrawsNothing() {
         using (var play = new Play()) {
             PlayerState p = Enter(play, 1550, 5);
-            Assert.Equal("5", Shown(play, "gacha_rest"));
-            Assert.Equal("15回", Shown(play, "some_count"));
-            Assert.Equal("1500", Shown(play, "some_point"));
+            Assert.Equal("5", play.Shown("gacha_rest"));
+            Assert.Equal("15回", play.Shown("some_count"));
+            Assert.Equal("1500", play.Shown("some_point"));
 
             play.Tap("some_button");
             play.Wait(1.5f);
-            Assert.Equal("50 SP", Shown(play, "point"));
+            Assert.Equal("50 SP", play.Shown("point"));
             Assert.Equal(1, p.gacha_limit);
             Assert.Equal(10, p.gacha_count);
-            Assert.Equal("2", Shown(play, "gacha_level"));
-            Assert.Equal("10", Shown(play, "gacha_rest"));
+            Assert.Equal("2", play.Shown("gacha_level"));
+            Assert.Equal("10", play.Shown("gacha_rest"));
             string[] shown = Kinds.Where(k => play.Find(k) != null).ToArray();
             Assert.Equal(15, shown.Sum(k => int.Parse(Board(play, k, "count").Substring(2))));
             int added = shown.Sum(k => int.Parse(Board(play, k, "percent").Split(' ')[0]));
@@ -106,7 +103,7 @@ public class GachaTests {
 
             play.Tap("one_button");
             play.Wait(1.5f);
-            Assert.Equal("50 SP", Shown(play, "point"));
+            Assert.Equal("50 SP", play.Shown("point"));
             Assert.Equal(10, p.gacha_count);
             Assert.Equal(bonus, p.gacha_bonus.GetInt());
         }

@@ -1,6 +1,7 @@
 // Drives the game through the host's scenes without pacing, on a save folder of its own.
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,19 @@ public sealed class Play : IDisposable {
     public T Text<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 
     public static T Get<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
+
+    // A text as the screen shows it, without its colour tags.
+    public static string Strip(string text) { return Regex.Replace(text, "<[^>]*>", ""); }
+    public static string Shown(UnityEngine.UI.Text text) { return Strip(text.text); }
+    public string Shown(string name, int n = 1) { return Shown(Find(name, n).GetComponent<UnityEngine.UI.Text>()); }
+
+    // Runs frames until done, failing after that much game time.
+    public void WaitFor(Func<bool> done, float seconds) {
+        for (float t = 0; !done(); t += GameHost.FrameStep) {
+            Assert.True(t < seconds, "timed out");
+            Wait(GameHost.FrameStep);
+        }
+    }
 
     // Ends the tutorial and opens a screen, as the tab bar does.
     public void Open(SceneManager.STATE state) {

@@ -41,7 +41,6 @@ public class RaidTests {
         Assert.True(done());
     }
 
-    static string Txt(Play play, string name) { return Regex.Replace(play.Text<Text>(name).text, "<[^>]*>", ""); }
     static PlayerState P => GameManager.Instance.p_state;
     static RaidBossStateClass Boss => BossStateManager.Instance.raid_boss_state;
     static RaidList Week => CsvManager.ReadRaidList().Last(l => l.start <= DateTime.Now);
@@ -53,7 +52,7 @@ public class RaidTests {
         play.Wait(GameHost.FrameStep);
         play.Tap("musou");
         Assert.Equal(0, P.Stamina);
-        int kills = int.Parse(Regex.Match(Txt(play, "konkai"), "今回、(\\d+)体").Groups[1].Value);
+        int kills = int.Parse(Regex.Match(play.Shown("konkai"), "今回、(\\d+)体").Groups[1].Value);
         play.Tap("result_close");
         play.Wait(0.5f);
         return kills;
@@ -64,17 +63,17 @@ public class RaidTests {
         using (new Server())
         using (var play = new Play()) {
             play.Open(SceneManager.STATE.RAID);
-            Until(play, () => Txt(play, "rank") == "1位");
+            Until(play, () => play.Shown("rank") == "1位");
             Assert.Equal(new[] { Week.id == 1 ? "巨猫人ニャーズ" : "海の魔物クラーケン", "Lv.1出現!!", "10,000", "0 SP", "0体討伐" },
-                new[] { "boss_name", "level", "hp", "point", "top1" }.Select(n => n == "top1" ? Top : Txt(play, n)));
-            Assert.StartsWith(Week.start.ToString("MM月dd日HH:mm") + "\n〜", Txt(play, "term"));
+                new[] { "boss_name", "level", "hp", "point", "top1" }.Select(n => n == "top1" ? Top : play.Shown(n)));
+            Assert.StartsWith(Week.start.ToString("MM月dd日HH:mm") + "\n〜", play.Shown("term"));
             Boss.hp.Set(1);
             int kills = Musou(play);
             Assert.True(kills > 0 && Boss.level == 1 + kills);
             Until(play, () => Top == kills + "体討伐");
             int stone = P.Stone;
             play.Tap("fight");
-            Assert.StartsWith("スタミナが足りません", Txt(play, "mes"));
+            Assert.StartsWith("スタミナが足りません", play.Shown("mes"));
             play.Tap("zen");
             Assert.Equal((stone - 100, 3), (P.Stone, P.Stamina));
             play.Tap("recover_close");
@@ -95,9 +94,9 @@ public class RaidTests {
             Until(play, () => play.Find("receive") != null);
             Assert.Equal(1, Boss.level);
             Assert.Equal(new[] { "1位", "100体", "1001000SP", "10000ダイヤ" },
-                new[] { "rank", "count", "point", "medal" }.Select(n => Txt(play, "raid_result_" + n)));
+                new[] { "rank", "count", "point", "medal" }.Select(n => play.Shown("raid_result_" + n)));
             play.Tap("receive");
-            Assert.Equal((stone + 10000, "1,001,000 SP", false), (P.Stone, Txt(play, "point"), P.IsRaidResult));
+            Assert.Equal((stone + 10000, "1,001,000 SP", false), (P.Stone, play.Shown("point"), P.IsRaidResult));
         }
     }
 
@@ -110,7 +109,7 @@ public class RaidTests {
             Boss.max_hp.Set(1);
             int kills = Musou(play);
             Assert.True(kills > 0 && Boss.level == 1 + kills && Boss.hp.IsEqual(Boss.max_hp));
-            Assert.Equal(Enumerable.Range(0, kills).Sum(l => 200 + l) + " SP", Txt(play, "point"));
+            Assert.Equal(Enumerable.Range(0, kills).Sum(l => 200 + l) + " SP", play.Shown("point"));
             Assert.Equal(0, Musou(play));
             // Summons and HP-cut bombs at level 3 leave under half the HP, and that HP is under twice the attack.
             int[] items = BossStateManager.Instance.raid_item.index;
@@ -131,12 +130,12 @@ public class RaidTests {
             foreach (var (sec, st, rest) in new[] { (-1, 3, "00:00"), (179, 2, "02:59"), (180, 1, "00:00"), (359, 1, "02:59"), (360, 0, "00:00") }) {
                 P.StaminaDate = DateTime.Now.AddSeconds(sec + 0.5);
                 play.Wait(GameHost.FrameStep);
-                Assert.Equal((st, rest), (P.Stamina, Txt(play, "rest_time")));
+                Assert.Equal((st, rest), (P.Stamina, play.Shown("rest_time")));
             }
             P.Stone = 99;
             play.Tap("kaihuku");
             play.Tap("zen");
-            Assert.Equal(("ダイヤが足りません", 99, 0), (Txt(play, "mes")[..9], P.Stone, P.Stamina));
+            Assert.Equal(("ダイヤが足りません", 99, 0), (play.Shown("mes")[..9], P.Stone, P.Stamina));
             play.Tap("kou");
             play.Wait(1f);
             Assert.Equal(SceneManager.SHOP_STATE.S_PAYMENT, SceneManager.Instance.s_state);
@@ -149,7 +148,7 @@ public class RaidTests {
         using (var play = new Play()) {
             play.Open(SceneManager.STATE.RAID);
             Until(play, () => UnityEngine.Debug.Logged.Count(l => l.Contains(":" + server.Port)) >= 2);
-            Assert.Equal("-位", Txt(play, "rank"));
+            Assert.Equal("-位", play.Shown("rank"));
             Assert.Equal(0, Musou(play));
         }
     }

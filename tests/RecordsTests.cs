@@ -17,7 +17,6 @@ public class RecordsTests {
         return content.Cast<Transform>().Select(t => t.GetComponent<T>()).ToArray();
     }
 
-    static string Shown(Text text) { return Regex.Replace(text.text, "<[^>]*>", ""); }
 
     [Fact]
     public void TabBarAndRecordTabsOpenEveryRecord() {
@@ -84,11 +83,11 @@ public class RecordsTests {
             Show(play, SceneManager.OTHER_STATE.O_CHARA);
 
             OtherCharaBoardClass[] boards = Boards<OtherCharaBoardClass>(Play.Get<OtherCharaManager>().content);
-            Assert.Equal(new[] { "クロ", "ミケ", "黄金のまたたび" }, boards.Select(b => Shown(b.names)));
-            Assert.Equal(new[] { "1 位", "2 位", "3 位" }, boards.Select(b => Shown(b.rank)));
-            Assert.Equal(new[] { "1,000,000 /秒", "999,999 /秒", "5,000 /秒" }, boards.Select(b => Shown(b.rui)));
-            Assert.Equal(new[] { "60 /秒", "1 /秒", "122 /秒" }, boards.Select(b => Shown(b.att)));
-            Assert.Equal(new[] { "+50%", "+50%", "-" }, boards.Select(b => Shown(b.desc)));
+            Assert.Equal(new[] { "クロ", "ミケ", "黄金のまたたび" }, boards.Select(b => Play.Shown(b.names)));
+            Assert.Equal(new[] { "1 位", "2 位", "3 位" }, boards.Select(b => Play.Shown(b.rank)));
+            Assert.Equal(new[] { "1,000,000 /秒", "999,999 /秒", "5,000 /秒" }, boards.Select(b => Play.Shown(b.rui)));
+            Assert.Equal(new[] { "60 /秒", "1 /秒", "122 /秒" }, boards.Select(b => Play.Shown(b.att)));
+            Assert.Equal(new[] { "+50%", "+50%", "-" }, boards.Select(b => Play.Shown(b.desc)));
             Assert.Equal("chara103_001", boards[0].chara.sprite.name);
             Assert.Equal("chara1_001", boards[1].chara.sprite.name);
         }
@@ -119,15 +118,15 @@ public class RecordsTests {
 
             DailyClass[] rows = Boards<DailyClass>(Play.Get<OtherDataManager>().content);
             Assert.Equal(new[] { "本日", DateTime.Today.AddDays(-1).ToString("MM/dd"), DateTime.Today.AddDays(-3).ToString("MM/dd") },
-                rows.Select(r => Shown(r.day)));
-            Assert.Equal(new[] { "200", "300" }, rows.Skip(1).Select(r => Shown(r.value)));
+                rows.Select(r => Play.Shown(r.day)));
+            Assert.Equal(new[] { "200", "300" }, rows.Skip(1).Select(r => Play.Shown(r.value)));
 
             GameManager.Instance.AddMoney(new BigInt(5, 6));
             play.Wait(0.1f);
-            string today = Shown(rows[0].value);
+            string today = Play.Shown(rows[0].value);
             Assert.StartsWith("5,000,0", today);
-            Assert.Equal(Regex.Replace(daily[DateTime.Today].GetStr(false, false), "<[^>]*>", ""), today);
-            Assert.Equal("200", Shown(rows[1].value));
+            Assert.Equal(Play.Strip(daily[DateTime.Today].GetStr(false, false)), today);
+            Assert.Equal("200", Play.Shown(rows[1].value));
         }
     }
 }

@@ -15,7 +15,6 @@ public class ReinforceTests {
     static void Money(int m) { GameManager.Instance.SetMoney(new BigInt(m)); }
     static int Money() { return GameManager.Instance.GetMoney().GetInt(); }
     static int Attack() { return GameManager.Instance.GetAttack().GetInt(); }
-    static string Shown(Text t) { return Regex.Replace(t.text, "<[^>]*>", ""); }
     static CharaState Chara(int i) { return CharaStateManager.Instance.chara[i]; }
     static ReinforceBoardClass Board(Play play, int n) { return play.Find("board", n).GetComponent<ReinforceBoardClass>(); }
 
@@ -25,7 +24,7 @@ public class ReinforceTests {
             Assert.Equal(20, Play.Get<ReinforceManager>().content.childCount);
             ReinforceBoardClass tama = Board(play, 2);
             Assert.Equal("タマ", tama.names.text);
-            Assert.Equal("600", Shown(tama.price));
+            Assert.Equal("600", Play.Shown(tama.price));
             Assert.Equal(Color.black, tama.chara.color);
             int attack = Attack();
 
@@ -34,7 +33,7 @@ public class ReinforceTests {
             play.Wait(0.3f);
             play.Tap("kounyuu_btn");
             Assert.InRange(Money(), 400, 402);
-            Assert.Equal("60", Shown(tama.price));
+            Assert.Equal("60", Play.Shown(tama.price));
             Assert.Equal(Color.white, tama.chara.color);
             Assert.Equal(attack + 5, Attack());
 
@@ -42,8 +41,8 @@ public class ReinforceTests {
             play.Tap("buy_btn", 1);
             Assert.InRange(Money(), 990, 992);
             Assert.Equal("2 / 10", Board(play, 1).level.text);
-            Assert.Equal("11", Shown(Board(play, 1).price));
-            Assert.Equal((attack + 6).ToString(), Shown(GameManager.Instance.attack_text));
+            Assert.Equal("11", Play.Shown(Board(play, 1).price));
+            Assert.Equal((attack + 6).ToString(), Play.Shown(GameManager.Instance.attack_text));
 
             play.Tap("link");
             play.Wait(1f);
@@ -127,17 +126,17 @@ public class ReinforceTests {
             Assert.Equal(" M A X ", b.level.text);
             Assert.Equal("limitter", b.ikkatsu.sprite.name);
             Assert.False(b.buy_btn.gameObject.activeSelf);
-            Assert.Equal("1,000", Shown(b.price));
+            Assert.Equal("1,000", Play.Shown(b.price));
 
             play.Tap("ikkatsu_btn", 1);
             play.Wait(0.3f);
-            Assert.Equal("1,000", Shown(play.Text<Text>("number")));
+            Assert.Equal("1,000", Play.Shown(play.Text<Text>("number")));
             int money = Money();
             play.Tap("IkkatsuRun");
             Assert.Equal(2, mike.limit);
             Assert.Equal(1, mike.level);
             Assert.InRange(Money(), money - 1000, money - 998);
-            Assert.Equal("200", Shown(b.price));
+            Assert.Equal("200", Play.Shown(b.price));
             Assert.True(b.buy_btn.gameObject.activeSelf);
 
             mike.limit = 3;
@@ -150,7 +149,7 @@ public class ReinforceTests {
             Assert.Equal(50, mike.level);
             Assert.True(attack < Attack());
             Assert.True(b.isMax);
-            Assert.Equal("-", Shown(b.price));
+            Assert.Equal("-", Play.Shown(b.price));
             var rm = Play.Get<ReinforceManager>();
             money = Money();
             rm.BuyProceRein(0);

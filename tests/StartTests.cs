@@ -5,8 +5,6 @@ using UnityEngine.UI;
 using Xunit;
 
 public class StartTests {
-    static string Shown(Text t) { return System.Text.RegularExpressions.Regex.Replace(t.text, "<[^>]*>", ""); }
-
     // A start after the tutorial has ended and been saved.
     static void Return(Play play) {
         GameManager.Instance.tutorial_state.EndTutorial();
@@ -51,7 +49,7 @@ public class StartTests {
             Return(play);
             play.Wait(0.5f);
             Assert.NotNull(play.Find("TitleManager"));
-            Assert.Equal("100", Shown(play.Text<Text>("num")));
+            Assert.Equal("100", Play.Shown(play.Text<Text>("num")));
             Assert.Equal("30分間", play.Text<Text>("ContinueTime_num").text);
             Assert.True(GameManager.Instance.GetMoney().IsGreaterEqual(new BigInt(1100)));
             Assert.Null(play.Find("Review"));
@@ -62,7 +60,7 @@ public class StartTests {
             StateFileManager.Instance.SaveEndTime(DateTime.Now.AddHours(-2));
             Return(play);
             play.Wait(0.5f);
-            Assert.Equal("1,800", Shown(play.Text<Text>("num")));
+            Assert.Equal("1,800", Play.Shown(play.Text<Text>("num")));
             Assert.NotNull(play.Find("Review"));
             play.Tap("never");
             Assert.Equal(999, GameManager.Instance.p_state.LaunchCount);
@@ -91,7 +89,7 @@ public class StartTests {
             BigInt grown = new BigInt(GameManager.Instance.GetMoney());
             grown.Sub(before);
             Assert.InRange(grown.Get(0), 2, 4);
-            Assert.Equal(Shown(GameManager.Instance.money_text), Shown(new Text { text = GameManager.Instance.GetMoney().GetStr() }));
+            Assert.Equal(Play.Shown(GameManager.Instance.money_text), Play.Strip(GameManager.Instance.GetMoney().GetStr()));
             Assert.True(StateFileManager.Instance.LoadPlayerState().money.IsGreaterEqual(new BigInt(1002)));
 
             SceneManager.Instance.state = SceneManager.STATE.BATTLE;
