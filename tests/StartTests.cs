@@ -64,6 +64,8 @@ public class StartTests {
             Assert.NotNull(play.Find("Review"));
             play.Tap("never");
             Assert.Equal(999, GameManager.Instance.p_state.LaunchCount);
+            play.Wait(0.3f);
+            Assert.Null(play.Find("Review"));
             play.Tap("Extension");
             play.Wait(1f);
             Assert.Equal(SceneManager.STATE.SHOP, SceneManager.Instance.state);
