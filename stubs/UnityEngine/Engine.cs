@@ -264,7 +264,7 @@ namespace UnityEngine {
         internal static void Advance(float dt) { deltaTime = Math.Max(dt, 0); timeExact += dt; }
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application {
         public static string persistentDataPath { get { return Engine.DataPath; } }
@@ -277,7 +277,7 @@ namespace UnityEngine {
         public static void OpenURL(string url) { Console.WriteLine("open url: " + url); }
     }
 
-    public enum KeyCode { None, Escape, E, Space, Return }
+    public enum KeyCode { None, Escape, E }
 
     public static class Input {
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
@@ -297,7 +297,6 @@ namespace UnityEngine {
         public static readonly List<string> Logged = new List<string>();
         public static bool Quiet;
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
-        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
         static void Write(string line) {
             Logged.Add(line);

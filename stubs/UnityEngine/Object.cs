@@ -122,7 +122,6 @@ namespace UnityEngine {
             return Engine.StartCoroutine(this, routine, methodName);
         }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
         public static void print(object message) { Debug.Log(message); }
     }
 

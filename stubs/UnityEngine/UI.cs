@@ -101,9 +101,8 @@ namespace UnityEngine.UI {
     }
 
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IEndDragHandler {
-        public bool dragging { get; private set; }
         protected virtual void Start() { }
-        public virtual void OnBeginDrag(PointerEventData eventData) { dragging = true; }
-        public virtual void OnEndDrag(PointerEventData eventData) { dragging = false; }
+        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        public virtual void OnEndDrag(PointerEventData eventData) { }
     }
 }
