@@ -9,8 +9,19 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// Marks an object that lies over its earlier siblings, so that it takes their taps while it is active.
-public class Cover : MonoBehaviour { }
+// Marks an object that takes the taps of what it lies over while it is active: the objects named in
+// `over` and what they hold, the whole screen when `over` is empty, else its earlier siblings.
+public class Cover : MonoBehaviour {
+    public string[] over;
+
+    public bool Covers(Transform target) {
+        for (Transform t = target; t != null; t = t.parent) if (t == transform) return false;
+        for (Transform t = target; t != null; t = t.parent) {
+            if (over == null ? t.parent == transform.parent && t.GetSiblingIndex() < transform.GetSiblingIndex() : over.Length == 0 || over.Contains(t.name)) return true;
+        }
+        return false;
+    }
+}
 
 public class GameHost {
     public const float FrameStep = 1f / 30f;
@@ -20,6 +31,7 @@ public class GameHost {
         Engine.Reset();
         Scenes.Register();
         Engine.LoadScene("Splash");
+        Frames(FrameStep);
     }
 
     // Runs frames for that much game time, keeping pace with the clock when Paced.
@@ -51,12 +63,8 @@ public class GameHost {
     static bool Blocked(GameObject go) {
         for (Transform t = go.transform; t != null; t = t.parent) {
             if (t.GetComponents<ICanvasRaycastFilter>().Any(f => !f.IsRaycastLocationValid(Vector2.zero, null))) return true;
-            if (t.parent == null) continue;
-            for (int i = t.GetSiblingIndex() + 1; i < t.parent.childCount; i++) {
-                if (t.parent.GetChild(i).gameObject.activeSelf && t.parent.GetChild(i).GetComponent<Cover>() != null) return true;
-            }
         }
-        return false;
+        return UnityEngine.Object.FindObjectsOfType<Cover>().Any(c => c.Covers(go.transform));
     }
 
     // A tap: the nearest button's onClick, unless something takes the tap first.
@@ -65,7 +73,7 @@ public class GameHost {
         if (go == null || Blocked(go)) return false;
         Button b = Handler<Button>(go);
         if (b == null || !b.enabled || !b.interactable) return false;
-        b.onClick.Invoke();
+        Engine.Run(b.onClick.Invoke);
         return true;
     }
 
@@ -84,12 +92,14 @@ public class GameHost {
             case "release":
             case "drag":
                 if (go == null || Blocked(go)) { result = "no touch on " + arg; break; }
-                if (w[0] == "press") Handler<IPointerDownHandler>(go)?.OnPointerDown(data);
-                if (w[0] == "release") Handler<IPointerUpHandler>(go)?.OnPointerUp(data);
-                if (w[0] != "drag") break;
-                Handler<IBeginDragHandler>(go)?.OnBeginDrag(data);
-                Frames(FrameStep);
-                Handler<IEndDragHandler>(go)?.OnEndDrag(data);
+                Engine.Run(() => {
+                    if (w[0] == "press") Handler<IPointerDownHandler>(go)?.OnPointerDown(data);
+                    if (w[0] == "release") Handler<IPointerUpHandler>(go)?.OnPointerUp(data);
+                    if (w[0] != "drag") return;
+                    Handler<IBeginDragHandler>(go)?.OnBeginDrag(data);
+                    Frames(FrameStep);
+                    Handler<IEndDragHandler>(go)?.OnEndDrag(data);
+                });
                 break;
             case "key": Input.Press(Enum.Parse<KeyCode>(arg, true)); break;
             case "wait": Frames(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return "ok\n";

@@ -77,6 +77,7 @@ public class RaidTests {
             play.Tap("zen");
             Assert.Equal((stone - 100, 3), (P.Stone, P.Stamina));
             play.Tap("recover_close");
+            play.Wait(0.5f);
             play.Tap("fight");
             play.Wait(1f);
             Assert.Equal((SceneManager.STATE.RAID_BATTLE, 2), (SceneManager.Instance.state, P.Stamina));

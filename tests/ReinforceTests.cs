@@ -36,6 +36,7 @@ public class ReinforceTests {
             Assert.Equal("60", Play.Shown(tama.price));
             Assert.Equal(Color.white, tama.chara.color);
             Assert.Equal(attack + 5, Attack());
+            play.Wait(0.5f);
 
             Money(1000);
             play.Tap("buy_btn", 1);
@@ -131,6 +132,7 @@ public class ReinforceTests {
             play.Tap("ikkatsu_btn", 1);
             play.Wait(0.3f);
             Assert.Equal("1,000", Play.Shown(play.Text<Text>("number")));
+            Assert.False(play.Host.Click("buy_btn", 2));
             int money = Money();
             play.Tap("IkkatsuRun");
             Assert.Equal(2, mike.limit);
@@ -175,6 +177,7 @@ public class ReinforceTests {
             play.Tap("kounyuu_btn");
             Assert.InRange(Money(), 500, 501);
             Assert.Equal(0, Chara(1).limit);
+            play.Wait(0.5f);
 
             Chara(0).level = 9;
             Money(1000);

@@ -77,6 +77,9 @@ public class StartTests {
     public void TappingTheTitleOpensTheFarm() {
         using (var play = new Play()) {
             Return(play);
+            Assert.False(play.Host.Click("TitleManager"));
+            play.Tap("close");
+            play.Wait(0.5f);
             play.Tap("TitleManager");
             play.Wait(1f);
             Assert.Equal(SceneManager.STATE.FARM, SceneManager.Instance.state);
@@ -130,6 +133,8 @@ public class StartTests {
     public void TitleToolsDoubleAndResetData() {
         using (var play = new Play()) {
             Return(play);
+            play.Tap("close");
+            play.Wait(0.5f);
             PlayerState p = GameManager.Instance.p_state;
             p.RaidPoint.Set(300);
             BigInt money = new BigInt(p.money);

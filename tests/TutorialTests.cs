@@ -7,9 +7,10 @@ using Xunit;
 public class TutorialTests {
     static TutorialState State { get { return GameManager.Instance.tutorial_state; } }
 
-    // Waits for the guide page, taps it away.
-    static void Guide(Play play) {
+    // Waits for the guide page, which takes the taps meant for what lies under it, and taps it away.
+    static void Guide(Play play, params string[] under) {
         for (int i = 0; i < 300 && play.Find("navi") == null; i++) play.Wait(GameHost.FrameStep);
+        Assert.All(under, name => Assert.False(play.Host.Click(name), name));
         play.Tap("navi");
     }
 
@@ -26,12 +27,13 @@ public class TutorialTests {
             Assert.Equal(8, Masks(play));
             play.Tap("MapItem");
             Assert.Equal(TutorialState.State.T2, State.state);
-            Guide(play);
+            Guide(play, "SISETSU");
             Assert.Equal(7, Masks(play));
+            Assert.False(play.Host.Click("tab_battle"));
             play.Tap("SISETSU");
             Assert.Equal(TutorialState.State.T3, State.state);
             play.Wait(1f);
-            Guide(play);
+            Guide(play, "LevelBuy");
             Assert.Equal(11, Masks(play));
             play.Tap("LevelBuy");
             Assert.Equal(1, GameManager.Instance.p_state.FarmLevel);
@@ -43,7 +45,7 @@ public class TutorialTests {
             play.Tap("tab_farm");
             Assert.Equal(TutorialState.State.T5, State.state);
             play.Wait(1f);
-            Guide(play);
+            Guide(play, "Present");
             play.Tap("Present");
             play.Wait(4f);
             Assert.Equal(TutorialState.State.T6, State.state);

@@ -21,8 +21,9 @@ public static partial class Scenes {
         Ui.Img("Fade", splash.transform);
     }
 
-    // A popup's close area, sized to cover the screen.
+    // A popup's close area, sized to cover the screen: the popup lies over what came before it.
     static Button Black(Transform parent, string name = "black") {
+        parent.gameObject.AddComponent<Cover>();
         Button b = Ui.Btn(name, parent);
         b.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0.5f);
         return b;

@@ -65,7 +65,7 @@ public static partial class Scenes {
     }
 
     static GameObject Review() {
-        GameObject go = Ui.Obj("Review", null, typeof(Image), typeof(ReviewPopClass));
+        GameObject go = Ui.Obj("Review", null, typeof(Image), typeof(ReviewPopClass), typeof(Cover));
         ReviewPopClass r = go.GetComponent<ReviewPopClass>();
         Ui.Set(r, "kyoryoku", Ui.Btn("kyoryoku", go.transform));
         Ui.Set(r, "kondo", Ui.Btn("kondo", go.transform));
@@ -86,8 +86,17 @@ public static partial class Scenes {
         GameObject go = Ui.Obj("Tutorial", null, typeof(TutorialManager));
         TutorialManager tm = go.GetComponent<TutorialManager>();
         Ui.Obj("TouchBlock", go.transform, typeof(GraphicCast));
-        Ui.Set(tm, "black", Ui.Array(12, i => Ui.Img("black" + i, go.transform)));
-        Ui.Set(tm, "navi", Ui.Btn("navi", go.transform).GetComponent<Image>());
+        // Each mask lies over the controls that it darkens (the steps' open lists tell which); the page over all.
+        string[] under = { "tab_reinforce", "tab_farm", "tab_battle", "tab_raid", "tab_shop", "tab_other", "tab_title",
+            "japan_map", "japan_map", "japan_map", "japan_map", "SISETSU LevelBuy" };
+        Ui.Set(tm, "black", Ui.Array(12, i => {
+            GameObject mask = Ui.Obj("black" + i, go.transform, typeof(Image), typeof(Cover));
+            mask.GetComponent<Cover>().over = under[i].Split(' ');
+            return mask.GetComponent<Image>();
+        }));
+        GameObject navi = Ui.Obj("navi", go.transform, typeof(Image), typeof(Button), typeof(Cover));
+        navi.GetComponent<Cover>().over = new string[0];
+        Ui.Set(tm, "navi", navi.GetComponent<Image>());
         Ui.Set(tm, "arrow", Ui.Prefab("Prefabs/Tutorial/Arrow"));
     }
 }

@@ -112,12 +112,17 @@ namespace UnityEngine {
         static void Send(MonoBehaviour mb, string message, params object[] args) {
             MethodInfo m = FindMethod(mb.GetType(), message, args.Select(a => a.GetType()).ToArray());
             if (m == null) return;
-            try { m.Invoke(mb, args); } catch (TargetInvocationException e) { Report(e.InnerException); }
+            Run(() => m.Invoke(mb, args));
         }
 
-        internal static void Report(Exception e) {
-            Errors.Add(e);
-            Debug.LogError(e.ToString());
+        // Runs a script's code as the engine does (a message, a coroutine's step, a tap's handler):
+        // a throw is logged as an error and the game goes on.
+        public static void Run(Action script) {
+            try { script(); } catch (Exception e) {
+                if (e is TargetInvocationException) e = e.InnerException;
+                Errors.Add(e);
+                Debug.LogError(e.ToString());
+            }
         }
 
         // Active, live objects of the scene in hierarchy order; prefab templates are never among them.
@@ -141,8 +146,8 @@ namespace UnityEngine {
         }
 
         static void Advance(Coroutine co) {
-            bool more;
-            try { more = co.routine.MoveNext(); } catch (Exception e) { Report(e); more = false; }
+            bool more = false;
+            Run(() => more = co.routine.MoveNext());
             if (!more) { Finish(co); return; }
             object y = co.routine.Current;
             co.waitFor = null;
