@@ -1,6 +1,6 @@
 // Stand-in for the billing plug-in (GoogleIAB): no store is reached, so every purchase ends
-// unpaid, reported through purchaseFailedEvent; purchaseSucceededEvent is what a paid purchase
-// would report.
+// unpaid, logged as the store's dialog would show it and reported through purchaseFailedEvent;
+// purchaseSucceededEvent is what a paid purchase would report.
 using System;
 
 public static class GoogleIAB {
@@ -10,6 +10,7 @@ public static class GoogleIAB {
     public static void init(string publicKey) { }
     public static void unbindService() { }
     public static void purchaseProduct(string sku) {
+        UnityEngine.Debug.Log("store: the purchase of " + sku + " was refused");
         purchaseFailedEvent?.Invoke("no store: " + sku + " not purchased");
     }
 }

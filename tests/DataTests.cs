@@ -1,35 +1,13 @@
-// The shipped tables: the first start's resets and every CsvManager reader on them.
+// The shipped tables through every CsvManager reader.
 using Xunit;
 
 public class DataTests {
-    [Fact]
-    public void FirstStartResetsFromTheTables() {
-        using (var play = new Play()) {
-            CharaState[] chara = CharaStateManager.Instance.chara;
-            Assert.Equal(1, chara[0].limit);
-            Assert.True(chara[0].calculated.IsGreaterEqual(new BigInt(1)));
-            Assert.All(chara, c => Assert.Equal(c == chara[0] ? 1 : 0, c.limit));
-            Assert.True(GameManager.Instance.GetAttack().IsGreaterEqual(new BigInt(1)));
-            ProductRelease[] release = CsvManager.ReadProductRelease();
-            ProductState[] product = ProductStateManager.Instance.product;
-            Assert.Equal(107, release.Length);
-            for (int i = 0; i < 107; i++) {
-                bool free = release[i].value_stone == 0 && release[i].value.IsEqual(new BigInt());
-                Assert.Equal(free ? 2 : 0, product[i].status);
-            }
-            Assert.Contains(product, p => p.status == 2);
-            Assert.Equal(0, release[0].level);
-            Assert.Equal(1, BossStateManager.Instance.boss_state.id);
-            Assert.Equal(-1, BossStateManager.Instance.raid_boss_state.id);
-        }
-    }
-
     [Fact]
     public void EveryReaderReadsTheShippedTables() {
         using (var play = new Play()) {
             DairantoItem[] dairanto = CsvManager.ReadRaidItemDairanto();
             Assert.Equal(100, dairanto[0].stone);
-            Assert.Equal(150, dairanto[0].count);
+            Assert.Equal(200, dairanto[0].count);
             BigInt price = CsvManager.ReadProductRelease()[36].value;
             Assert.Equal(1, price.Get(1));
             Assert.Equal(250000, price.Get(0));

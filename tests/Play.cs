@@ -14,6 +14,8 @@ public sealed class Play : IDisposable {
     // A first start, on an empty save, up to the story.
     public Play() {
         Engine.DataPath = dir;
+        // The ranking server's name points at this machine, where RaidTests start it.
+        Engine.HostMap.TryAdd("ranking-server.example", "127.0.0.1:9");
         UnityEngine.Debug.Quiet = true;
         Host.Boot();
         Wait(0.5f);

@@ -144,13 +144,16 @@ public class RaidTests {
     }
 
     [Fact]
-    public void RaidPageWorksWithTheServerDown() {
-        using (var server = new Server(false))
+    public void WithTheServerDownThePageAndTheLoopAgreeOnTheKillsOfTheItemsLevel() {
+        using (new Server(false))
         using (var play = new Play()) {
+            BossStateManager.Instance.raid_item.index[2] = 3;
+            CharaStateManager.Instance.chara[0].calculated = new BigInt(1, 40);
             play.Open(SceneManager.STATE.RAID);
-            Until(play, () => UnityEngine.Debug.Logged.Count(l => l.Contains(":" + server.Port)) >= 2);
+            Thread.Sleep(500);
+            Assert.Equal("400", play.Shown("max_taoseru"));
+            Assert.Equal(400, Musou(play));
             Assert.Equal("-位", play.Shown("rank"));
-            Assert.Equal(0, Musou(play));
         }
     }
 }

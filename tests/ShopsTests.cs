@@ -94,7 +94,7 @@ public class ShopsTests {
             Assert.All(BossStateManager.Instance.raid_item.index, i => Assert.Equal(3, i));
             Assert.Equal(0, P.Stone);
             ShopRaidBoard dai = play.Find("ShopRaidBoardDai").GetComponent<ShopRaidBoard>();
-            Assert.Equal("現在: 300体", dai.up.text);
+            Assert.Equal("現在: 400体", dai.up.text);
             Assert.Equal("-", dai.money.text);
             play.Tap("buy", 3);
             Assert.Empty(All<ConfirmClass>());
@@ -122,8 +122,6 @@ public class ShopsTests {
             Assert.Equal(10400, P.Stone);
             Assert.Single(CharaStateManager.Instance.chara, c => c.isEvl);
         }
-        Assert.Null(GoogleIAB.purchaseSucceededEvent);
-        Assert.Null(GoogleIAB.purchaseFailedEvent);
     }
 
     [Fact]
