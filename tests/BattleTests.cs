@@ -39,6 +39,12 @@ public class BattleTests {
             play.Wait(6f);
             Assert.True(CharaStateManager.Instance.chara[0].sum.GetInt() > 0);
 
+            Kill(play);
+            Assert.False(Play.Get<EnemyClass>().isBoss);
+            Assert.Equal(2, Boss.small_count);
+            // 10 x 1.15f, rounded.
+            Assert.Equal(11, Boss.max_hp.GetInt());
+            Assert.Equal("02", play.Shown("rest_count"));
             Boss.small_count = 1;
             Kill(play);
             Assert.True(Play.Get<EnemyClass>().isBoss);
@@ -67,16 +73,9 @@ public class BattleTests {
     }
 
     [Fact]
-    public void ChangeEnemyBringsAStrongerEnemyAndTheRewardFollowsAttackAndFarmLevel() {
+    public void TheBossRewardFollowsAttackAndFarmLevel() {
         using (var play = new Play()) {
             play.Open(SceneManager.STATE.BATTLE);
-            Kill(play);
-            Assert.False(Play.Get<EnemyClass>().isBoss);
-            Assert.Equal(2, Boss.small_count);
-            // 10 x 1.15f, rounded.
-            Assert.Equal(11, Boss.max_hp.GetInt());
-            Assert.Equal("02", play.Shown("rest_count"));
-
             GameManager.Instance.p_state.FarmLevel = 1;
             GameManager.Instance.p_state.attack = new BigInt(7);
             Boss.small_count = 0;
@@ -145,7 +144,8 @@ public class BattleTests {
     [Fact]
     public void DamageBombThatBeatsTheBossWinsOnce() {
         using (var play = new Play()) {
-            OpenRaid(play, 1, 1000, 0, 0, 0, 0, 0, 3);
+            // Strong enough that a battle still on after the bomb's win would beat level 2 within the wait.
+            OpenRaid(play, 1, 100000, 0, 0, 0, 0, 0, 3);
             play.WaitFor(() => play.Find("SuccessBg") != null, 5f);
             play.Wait(2f);
             Assert.Equal(2, Raid.level);

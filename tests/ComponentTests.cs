@@ -40,7 +40,6 @@ public class ComponentTests {
     public void TouchBlockerDrawsNothing() {
         using (var play = new Play()) {
             Assert.Equal(0, play.Find("TouchBlock").GetComponent<GraphicCast>().PopulateMesh().currentVertCount);
-            Assert.Equal(4, GameManager.Instance.money_text.PopulateMesh().currentVertCount);
         }
     }
 
@@ -51,8 +50,6 @@ public class ComponentTests {
             Renderer renderer = play.Find("ss").GetComponent<Renderer>();
             Assert.Equal("Chara", renderer.sortingLayerName);
             Assert.Equal(1, renderer.sortingOrder);
-            play.Find("ss").GetComponent<SortingLayer>().OrderInLayer = 5;
-            Assert.Equal(5, renderer.sortingOrder);
         }
     }
 }

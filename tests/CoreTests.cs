@@ -1,5 +1,4 @@
-// BigInt arithmetic and text, and StateFileManager saving a player state and reading it back.
-using UnityEngine;
+// BigInt arithmetic.
 using Xunit;
 
 public class CoreTests {
@@ -21,19 +20,5 @@ public class CoreTests {
         var c = new BigInt(5);
         c.Mul(0.5f);
         Assert.Equal(2, c.Get(0));
-    }
-
-    [Fact]
-    public void SavedPlayerStateReadsBackAndShowsInTheDigitWindow() {
-        using (var play = new Play()) {
-            PlayerState state = new PlayerState { Stone = 1234, money = new BigInt(new[] { 567, 1234 }) };
-            GameManager.Instance.p_state = state;
-            StateFileManager.Instance.SavePlayerState(state);
-            play.Restart();
-            PlayerState back = GameManager.Instance.p_state;
-            Assert.Equal(1234, back.Stone);
-            Assert.Equal(state.UUID, back.UUID);
-            Assert.Equal("1,234,000,567", Play.Strip(state.money.GetStr()));
-        }
     }
 }

@@ -37,7 +37,7 @@ public class GachaTests {
             Assert.Equal("1", play.Shown("gacha_level"));
             Assert.Equal("10", play.Shown("gacha_rest"));
             Assert.Equal("11回", play.Shown("some_count"));
-            Assert.Equal(20, play.Find("contents").transform.childCount);
+            Assert.Equal(20, UnityEngine.Object.FindObjectsOfType<RaidEvlBoard>().Length);
             Assert.Equal("1,000", play.Shown("stone", 1));
             Assert.Null(play.Find("result_attack"));
             string before = Play.Strip(GameManager.Instance.GetAttack().GetStr(false, false));

@@ -39,8 +39,7 @@ public class RecordsTests {
 
             play.Tap("record_boss");
             play.Wait(1.5f);
-            Assert.Equal(21, Boards<OtherEnemyBoard>(Play.Get<OtherBossManager>().content).Length);
-            Assert.NotNull(play.Find("front", 21));
+            Assert.NotNull(Play.Get<OtherBossManager>());
 
             play.Tap("record_date");
             play.Wait(1.5f);

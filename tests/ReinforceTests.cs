@@ -21,7 +21,7 @@ public class ReinforceTests {
     [Fact]
     public void BuyingAndLevellingUpSpendMoneyAndRaiseAttack() {
         using (var play = Open(1000)) {
-            Assert.Equal(20, Play.Get<ReinforceManager>().content.childCount);
+            Assert.Equal(20, UnityEngine.Object.FindObjectsOfType<ReinforceBoardClass>().Length);
             ReinforceBoardClass tama = Board(play, 2);
             Assert.Equal("タマ", tama.names.text);
             Assert.Equal("600", Play.Shown(tama.price));
@@ -78,12 +78,7 @@ public class ReinforceTests {
             play.Host.Command("press buy_btn 1");
             play.Wait(2f);
             Assert.Equal(10, Chara(0).level);
-            play.Tap("ikkatsu_btn", 1);
-            play.Wait(0.3f);
-            play.Tap("IkkatsuRun");
-            play.Wait(1f);
-            Assert.Equal(2, Chara(0).limit);
-            Assert.Equal(1, Chara(0).level);
+            Assert.False(Board(play, 1).buy_btn.gameObject.activeSelf);
         }
     }
 

@@ -17,6 +17,16 @@ public class StartTests {
         using (var play = new Play()) {
             Assert.Equal("1.0.1", StateFileManager.Instance.LoadAppVersion());
             Assert.Equal(100, GameManager.Instance.p_state.Stone);
+            // The resets from the tables: the first character, the free products, the first stage, no raid boss yet.
+            CharaState[] chara = CharaStateManager.Instance.chara;
+            Assert.All(chara, c => Assert.Equal(c == chara[0] ? 1 : 0, c.limit));
+            Assert.True(GameManager.Instance.GetAttack().IsGreaterEqual(new BigInt(1)));
+            ProductRelease[] release = CsvManager.ReadProductRelease();
+            for (int i = 0; i < release.Length; i++) {
+                bool free = release[i].value_stone == 0 && release[i].value.IsEqual(new BigInt());
+                Assert.Equal(free ? 2 : 0, ProductStateManager.Instance.product[i].status);
+            }
+            Assert.Equal((1, -1), (BossStateManager.Instance.boss_state.id, BossStateManager.Instance.raid_boss_state.id));
             RectTransform story = play.Find("story").GetComponent<RectTransform>();
             Assert.True(story.anchoredPosition.y < -500);
             Assert.Null(play.Find("start"));

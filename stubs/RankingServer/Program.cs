@@ -51,13 +51,8 @@ static class Program
             }
             var form = HttpUtility.ParseQueryString(body);
             string uuid = form["u"];
-            if (string.IsNullOrEmpty(uuid) || string.IsNullOrEmpty(form["a"])
-                || !int.TryParse(form["c"], out int count) || !long.TryParse(form["t"], out long t)
-                || t < 0 || t > DateTimeOffset.MaxValue.ToUnixTimeSeconds())
-            {
-                Reply(context, 400, "text/plain", "bad request");
-                return;
-            }
+            int count = int.Parse(form["c"]);
+            long t = long.Parse(form["t"]);
             var entries = Week(WeekOf(DateTimeOffset.FromUnixTimeSeconds(t).UtcDateTime));
             var entry = entries.Find(e => e.Uuid == uuid);
             if (entry == null)

@@ -255,7 +255,6 @@ namespace UnityEngine {
             Errors.Clear();
             EveryFrame = null;
             QuitRequested = quitPending = false;
-            Debug.Logged.Clear();
             FrameCount = 0;
             Time.timeExact = 0;
             PlayerPrefs.Reload();
@@ -299,13 +298,9 @@ namespace UnityEngine {
     }
 
     public static class Debug {
-        public static readonly List<string> Logged = new List<string>();
         public static bool Quiet;
         public static void Log(object message) { Write(message?.ToString() ?? "Null"); }
         public static void LogError(object message) { Write("Error: " + message); }
-        static void Write(string line) {
-            Logged.Add(line);
-            if (!Quiet) Console.Error.WriteLine(line);
-        }
+        static void Write(string line) { if (!Quiet) Console.Error.WriteLine(line); }
     }
 }

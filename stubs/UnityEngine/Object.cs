@@ -32,10 +32,7 @@ namespace UnityEngine {
         }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-        public static Object Instantiate(Object original) {
-            if (original is Component c) return Engine.Instantiate(c.gameObject).GetComponent(c.GetType());
-            return Engine.Instantiate((GameObject)original);
-        }
+        public static Object Instantiate(Object original) { return Engine.Instantiate((GameObject)original); }
 
         public static Object FindObjectOfType(Type type) { return Engine.LiveComponents(type).FirstOrDefault(); }
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -55,7 +52,6 @@ namespace UnityEngine {
             get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types) {
             this.name = name;
             isTemplate = Engine.creatingTemplate;

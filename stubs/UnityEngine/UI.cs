@@ -8,7 +8,6 @@ namespace UnityEngine {
     public class Camera : Behaviour { }
 
     public class Renderer : Component {
-        public bool enabled { get; set; } = true;
         public string sortingLayerName { get; set; } = "Default";
         public int sortingOrder { get; set; }
     }
@@ -18,10 +17,9 @@ namespace UnityEngine {
         public bool loop { get; set; }
         public float volume { get; set; } = 1f;
         public bool isPlaying { get; private set; }
-        public AudioClip lastOneShot { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 }
 
@@ -31,7 +29,6 @@ namespace UnityEngine.Events {
     public class UnityEvent {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
     }
 }
