@@ -199,7 +199,7 @@ namespace UnityEngine {
             foreach (MonoBehaviour mb in behaviours.ToArray()) {
                 if (mb.started && mb.enabled && Live(mb)) Send(mb, "Update");
             }
-            EveryFrame?.Invoke();
+            Run(() => EveryFrame?.Invoke());
             foreach (Coroutine co in coroutines.ToArray()) {
                 if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) Finish(co);
