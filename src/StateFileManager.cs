@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Remoting;
 using UnityEngine;
@@ -23,7 +25,8 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 		// バイナリ化した文字列を保存
 		try{
 			PlayerPrefs.SetString(prefKey, system_string);
-		}catch(PlayerPrefsException){
+		}catch(PlayerPrefsException e){
+			Debug.LogError(e.Message);
 			return false;
 		}
 		return true;
@@ -38,6 +41,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 		
 		// シリアライズ時と逆のデシリアライズ処理
 		BinaryFormatter binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+		binaryFormatter.Binder = new StateBinder();
 		string system_string = PlayerPrefs.GetString(prefKey);
 		MemoryStream memory_stream = new System.IO.MemoryStream(System.Convert.FromBase64String(system_string));
 		T obj = (T)binaryFormatter.Deserialize(memory_stream);
@@ -165,5 +169,22 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 		var data = this.Load<RaidItemState>("raid_item_state");
 		if(data == null)return null;
 		else return data;
+	}
+
+	// 保存した型だけを読み込む
+	class StateBinder : SerializationBinder {
+		static readonly Type[] generics = { typeof(Dictionary<,>), typeof(KeyValuePair<,>), EqualityComparer<DateTime>.Default.GetType().GetGenericTypeDefinition() };
+
+		public override Type BindToType(string assemblyName, string typeName) {
+			Type type = Type.GetType(typeName + ", " + assemblyName);
+			if(type == null || !IsStateType(type)) throw new SerializationException("not a saved type: " + typeName);
+			return type;
+		}
+
+		static bool IsStateType(Type type) {
+			if(type.IsArray) return IsStateType(type.GetElementType());
+			if(type.IsGenericType) return Array.IndexOf(generics, type.GetGenericTypeDefinition()) >= 0 && Array.TrueForAll(type.GetGenericArguments(), IsStateType);
+			return type.Assembly == typeof(StateFileManager).Assembly || type.IsPrimitive || type == typeof(string) || type == typeof(DateTime);
+		}
 	}
 }
