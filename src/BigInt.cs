@@ -281,7 +281,7 @@ public class BigInt {
 		// Larger values scale each limb by a times 10^6, so the fractional part of a limb's
 		// product lands in the limb below and its excess carries upward.
 		for(int i=0; i<n.Length; i++) {
-			upper = (long)(n[i]*(a*max)) + upper*max;
+			upper = (long)((double)n[i]*a*max) + upper*max;
 			n[i] = (int)(upper / max%max);
 			if(i != 0) {
 				n[i-1] += (int)(upper % max);

@@ -20,5 +20,10 @@ public class CoreTests {
         var c = new BigInt(5);
         c.Mul(0.5f);
         Assert.Equal(2, c.Get(0));
+        // 999,999,999,999 x 1.5 = 1,499,999,999,998.5: each limb's product is exact.
+        var d = new BigInt(999999, 6);
+        d.Add(new BigInt(999999));
+        d.Mul(1.5f);
+        Assert.Equal(new[] { 999998, 499999, 1 }, new[] { d.Get(0), d.Get(1), d.Get(2) });
     }
 }
