@@ -119,12 +119,13 @@ public abstract class BaseNormalBattleManager : BaseBattleManager
             FarmLevelRelease[] farm_level = CsvManager.ReadFarmLevelRelease();
             int farmLevel = SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel;
             int bossId = bossState.id;
-            bool canExtend = farm_level[farmLevel].battle_count <= bossId;
+            bool canExtend = farmLevel < farm_level.Length && farm_level[farmLevel].battle_count <= bossId;
 
             success.SetSuccessPopup(earnedMoney, canExtend);
             SingletonMonoBehaviour<GameManager>.Instance.AddMoney(earnedMoney);
 
             // ホーム画面での成長中の合成依頼用に、次のボス情報を送っておく
+            if (bossState.id == boss_manage.Length || boss_manage[bossState.id] == null) bossState.id--;
             bossState.SetInitEnemy(boss_manage[(bossState.id) + 1 - 1]);
 
             while (!isSuccessPressed)

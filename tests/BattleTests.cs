@@ -1,4 +1,5 @@
 // The battle (J05) and the raid battle (J08) through their scenes, and the rules they rest on.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -93,6 +94,19 @@ public class BattleTests {
             play.Wait(1f);
             Assert.Equal(SceneManager.SHOP_STATE.S_FARM, SceneManager.Instance.s_state);
             Assert.Equal(SceneManager.STATE.SHOP, SceneManager.Instance.state);
+
+            // The last boss of the table is fought again; the last farm level grows no more.
+            play.Open(SceneManager.STATE.BATTLE);
+            GameManager.Instance.p_state.FarmLevel = 21;
+            int last = CsvManager.ReadBossManage().Count(b => b != null);
+            Boss.id = last;
+            Boss.small_count = 0;
+            Kill(play);
+            Assert.Null(play.Find("farmGo"));
+            play.Tap("SuccessBg");
+            play.Wait(1f);
+            Assert.Equal(last, Boss.id);
+            Assert.Equal(7, Boss.small_count);
         }
     }
 
