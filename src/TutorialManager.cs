@@ -109,12 +109,20 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 			SetBlack(true,new int[]{ 11});
 			obj.GetComponent<Button>().onClick.AddListener(() =>
 			{
+				if(GameManager.Instance.tutorial_state.state != TutorialState.State.T3)
+				{
+					return;
+				}
 				DestroyObject(disp_arrow);
 				ShopFarmBoardClass[] boards = FindObjectsOfType<ShopFarmBoardClass>();
 				foreach(ShopFarmBoardClass bb in boards)
 				{
 					bb.buy.onClick.AddListener(() =>
 					{
+						if(GameManager.Instance.tutorial_state.state != TutorialState.State.T3)
+						{
+							return;
+						}
 						GameManager.Instance.tutorial_state.state = TutorialState.State.T4;
 						this.OnTutorial(TutorialState.State.T4,0.5f);
 					});
@@ -148,6 +156,10 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 			{
 				bb.GetComponent<Button>().onClick.AddListener(() => {
 
+					if(GameManager.Instance.tutorial_state.state != TutorialState.State.T5)
+					{
+						return;
+					}
                     this.StartCoroutine(TouchStepT5());
 				});
 			}

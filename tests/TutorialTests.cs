@@ -42,6 +42,12 @@ public class TutorialTests {
             tea.buy.onClick.Invoke();
             Assert.Equal(TutorialState.State.T4, State.state);
             Guide(play);
+            // A later buy brings no guide back.
+            GameManager.Instance.SetMoney(new BigInt(1000));
+            play.Wait(0.1f);
+            play.Tap("buy", 1);
+            play.Wait(1f);
+            Assert.Null(play.Find("navi"));
             play.Tap("tab_farm");
             Assert.Equal(TutorialState.State.T5, State.state);
             play.Wait(1f);
@@ -50,6 +56,9 @@ public class TutorialTests {
             play.Wait(4f);
             Assert.Equal(TutorialState.State.T6, State.state);
             Guide(play);
+            play.Tap("Present");
+            play.Wait(4f);
+            Assert.Null(play.Find("navi"));
             play.Tap("tab_battle");
             Assert.Equal(TutorialState.State.T7, State.state);
             play.Wait(1f);
