@@ -188,6 +188,7 @@ public class ReinforceManager : MonoBehaviour {
 			CharaReinforce rein = reinforce[i][state.limit - 1];
 			if(GameManager.Instance.GetMoney().IsGreaterEqual(state.price)) {
 				if(state.level == rein.max_level) {
+					if(state.limit == reinforce[i].Length) break;
 					brd.isIkkatsu = false;
 					IkkatsuProce(i);
 					tmp = 1;
@@ -352,7 +353,7 @@ public class ReinforceManager : MonoBehaviour {
 
 		if(Input.GetKeyUp(KeyCode.E)) {
 			for(int i = 0; i < 20; ++i) {
-				StartCoroutine(IkkatsuLoop(i));
+				if(CharaStateManager.Instance.chara[i].limit > 0) StartCoroutine("IkkatsuLoop", i);
 			}
 		}
 	}
