@@ -114,7 +114,9 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
         yield return new WaitForSeconds(0.1f);
         TitleManager tm = null;
         while(!tm) {
-            tm = GameObject.Find("TitleManager").GetComponent<TitleManager>();
+            GameObject title = GameObject.Find("TitleManager");
+            if(title) tm = title.GetComponent<TitleManager>();
+            if(!tm) yield return null;
         }
         tm.ReturnApp();
     }
