@@ -100,7 +100,7 @@ public class GachaManager : MonoBehaviour
     public void UpdateDisp()
     {
         max = SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.GetInt() / 100;
-        max = Mathf.Min(999, max);
+        max = Mathf.Min(999999, max);
         some_count0.text = max.ToString();
         some_count.text = max.ToString() + "回";
         some_point.text = (max * 100).ToString();
@@ -126,7 +126,7 @@ public class GachaManager : MonoBehaviour
     {
         BigInt bigPoint = new BigInt(100);
         bigPoint.Mul(n);
-        if (flg) return;
+        if (flg || n < 1) return;
         if (SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.IsGreaterEqual(bigPoint))
         {
             flg=true;
