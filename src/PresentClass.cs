@@ -120,7 +120,7 @@ public class PresentClass : MonoBehaviour
             pointList[i] = new Vector2(
                 UnityEngine.Random.Range(-10f, 10f), UnityEngine.Random.Range(-10f, 10f));
             starList[i].GetComponent<RectTransform>().anchoredPosition = pointList[i];
-            starList[i].GetComponent<RectTransform>().rotation = new Quaternion(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), 0f, 1f);
+            starList[i].GetComponent<RectTransform>().rotation = Quaternion.Euler(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), 0f);
         }
 
         float timer = Time.deltaTime;

@@ -44,6 +44,13 @@ namespace UnityEngine {
         public float x, y, z, w;
         public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
+        // Degrees about z, then x, then y, as the engine turns them.
+        public static Quaternion Euler(float x, float y, float z) {
+            double h = Math.PI / 360;
+            float cx = (float)Math.Cos(x * h), sx = (float)Math.Sin(x * h), cy = (float)Math.Cos(y * h), sy = (float)Math.Sin(y * h);
+            float cz = (float)Math.Cos(z * h), sz = (float)Math.Sin(z * h);
+            return new Quaternion(cy * sx * cz + sy * cx * sz, sy * cx * cz - cy * sx * sz, cy * cx * sz - sy * sx * cz, cy * cx * cz + sy * sx * sz);
+        }
     }
 
     public struct Color {
