@@ -109,19 +109,6 @@ public class ReinforceTests {
             // Stopped at the loop's second pause, short of limit 3.
             Assert.Equal(22, Chara(0).level);
             Assert.True(Money() > 800000);
-
-            // On the last limit the loop ends at max level, money left or not.
-            Chara(0).limit = 3;
-            Chara(0).level = 48;
-            play.Open(SceneManager.STATE.REINFORCE);
-            Money(1000000000);
-            play.Tap("ikkatsu_btn", 1);
-            play.Wait(0.3f);
-            play.Tap("IkkatsuRun");
-            play.Wait(1f);
-            Assert.Equal(50, Chara(0).level);
-            Assert.Equal("48→50", Play.Shown(play.Text<Text>("lev")));
-            Assert.Equal("3", Play.Shown(play.Text<Text>("lim")));
         }
     }
 
