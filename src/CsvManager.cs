@@ -37,11 +37,11 @@ public class CsvManager {
     /// Parses text like "1.5*10^12": the part before the separator becomes the float mantissa and
     /// the part after it the int exponent. BigInt(float, int) picks limb exponent/6, so limb 2 gets
     /// 1 and limb 1 gets the fraction as 500000, which is 1.5 x 10^12. Text without the separator
-    /// leaves a single piece, and abc[1] throws.
+    /// leaves a single piece, and parts[1] throws.
     /// </summary>
     static BigInt StringToBigInt(string str) {
-        string[] abc = str.Split(new string[] { "*10^" }, StringSplitOptions.RemoveEmptyEntries);
-        return new BigInt(float.Parse(abc[0]), int.Parse(abc[1]));
+        string[] parts = str.Split(new string[] { "*10^" }, StringSplitOptions.RemoveEmptyEntries);
+        return new BigInt(float.Parse(parts[0]), int.Parse(parts[1]));
     }
 
     //-------------メインで使う-------------------------------------------
@@ -69,80 +69,72 @@ public class CsvManager {
         ArrayList lines = LoadCsvRows("Csv/CharaReinforce/" + fileName);
         // The array is sized from the row count, so the IDs in column 0 must run from 1 to the
         // number of rows. A gap leaves a null slot, and a larger ID throws.
-        CharaReinforce[] ArrC = new CharaReinforce[lines.Count];
+        CharaReinforce[] reinforces = new CharaReinforce[lines.Count];
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
             int id = int.Parse(values[0]) - 1;
-            BigInt cost = StringToBigInt(values[1]);
-            BigInt power = StringToBigInt(values[2]);
-            BigInt income = StringToBigInt(values[3]);
-            float multi = float.Parse(values[4]);
-            int raid_cost = int.Parse(values[5]);
-            ArrC[id] = new CharaReinforce(cost, power, income, multi, raid_cost);
+            BigInt release_price = StringToBigInt(values[1]);
+            BigInt initial_price = StringToBigInt(values[2]);
+            BigInt power_up = StringToBigInt(values[3]);
+            float release_up = float.Parse(values[4]);
+            int max_level = int.Parse(values[5]);
+            reinforces[id] = new CharaReinforce(release_price, initial_price, power_up, release_up, max_level);
         }
-        return ArrC;
+        return reinforces;
     }
 
     //エクストラキャラリスト
     public static ExCharaList[] ReadExCharaList() {
         // Seven fixed slots, filled by the 1-based ID in column 0.
-        ExCharaList[] ArrE = new ExCharaList[7];
+        ExCharaList[] lists = new ExCharaList[7];
         ArrayList lines = LoadCsvRows("Csv/ExCharaList/list");
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
             string nums = values[0];
             string name = values[1];
-            string item = values[2];
+            string desc = values[2];
             int num = int.Parse(nums) - 1;
-            ArrE[num] = new ExCharaList(name, item);
+            lists[num] = new ExCharaList(name, desc);
         }
-        return ArrE;
+        return lists;
     }
 
     //エクストラキャラ成長
     public static ExCharaReinforce[] ReadExCharaReinforce(string fileName) {
         // Five fixed slots, one per 1-based ID; an ID above 5 throws.
-        ExCharaReinforce[] ArrE = new ExCharaReinforce[5];
+        ExCharaReinforce[] reinforces = new ExCharaReinforce[5];
         ArrayList lines = LoadCsvRows("Csv/ExCharaReinforce/" + fileName);
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
             int id = int.Parse(values[0]) - 1;
-            int stone_cost = int.Parse(values[1]);
-            int raid_cost = int.Parse(values[2]);
-            ArrE[id] = new ExCharaReinforce(stone_cost, raid_cost);
+            int stone = int.Parse(values[1]);
+            int x_attack = int.Parse(values[2]);
+            reinforces[id] = new ExCharaReinforce(stone, x_attack);
         }
-        return ArrE;
+        return reinforces;
     }
 
     //ボスリスト
     public static BossManageClass[] ReadBossManage() {
         // Up to 255 bosses, placed by 1-based number. Rows need not be in order, and missing
         // numbers stay null.
-        BossManageClass[] BAry = new BossManageClass[255];
+        BossManageClass[] bosses = new BossManageClass[255];
         ArrayList lines = LoadCsvRows("Csv/Boss/boss");
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            string No = values[0];
-            string Hp = values[1];     
-            string fieldNo = values[2];
-            string n_wave = values[3];
-            string b_wave = values[4];
-            string s_wave = values[5];
-            string boss_param = values[6];
-            string reward = values[7];
-            int num = int.Parse(No) - 1;
+            int num = int.Parse(values[0]) - 1;
 
-            BigInt hp = StringToBigInt(Hp);
-            int field = int.Parse(fieldNo);
-            int normal_wave = int.Parse(n_wave);
-            int bonus_wave = int.Parse(b_wave);
-            int strong_wave = int.Parse(s_wave);
-            int param = int.Parse(boss_param);
-            BigInt re = StringToBigInt(reward);
+            BigInt max_hp = StringToBigInt(values[1]);
+            int reward = int.Parse(values[2]);
+            int img_id = int.Parse(values[3]);
+            int bg_back_id = int.Parse(values[4]);
+            int bg_front_id = int.Parse(values[5]);
+            int max_small_count = int.Parse(values[6]);
+            BigInt small_hp = StringToBigInt(values[7]);
 
-            BAry[num] = new BossManageClass(hp, field, normal_wave, bonus_wave, strong_wave, param, re);
+            bosses[num] = new BossManageClass(max_hp, reward, img_id, bg_back_id, bg_front_id, max_small_count, small_hp);
         }
-        return BAry;
+        return bosses;
     }
 
     //商品リリース
@@ -152,31 +144,21 @@ public class CsvManager {
 
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            string id = values[0];
-            string number = values[1];
+            int num = int.Parse(values[0]) - 1;
+            int level = int.Parse(values[1]);
             string name = values[2];
-            string price = values[3];
-            string income = values[4];
-            string level = values[5];
-            string animal = values[6];
-            string s_width = values[7];
-            string s_height = values[8];
-            string pos = values[9];
-            string flip = values[10];
+            BigInt value = StringToBigInt(values[3]);
+            int value_stone = int.Parse(values[4]);
+            int interval = int.Parse(values[5]);
+            int reward = int.Parse(values[6]);
+            // Columns 7 and 8, x and y, become half of x and 2000 minus half of y, using integer
+            // division. For example, x 301 and y 500 give (150, 1750).
+            Vector2 pos = new Vector2(int.Parse(values[7])/2, 2000-int.Parse(values[8])/2);
+            string img_name = values[9];
+            // Only the exact text "1" counts as a farm product; "true" or " 1" give false.
+            bool is_farm = (values[10] == "1");
 
-            int num = int.Parse(id) - 1;
-            int animal_type = int.Parse(number);
-            BigInt prise = StringToBigInt(price);
-            int income_ = int.Parse(income);
-            int level_ = int.Parse(level);
-            int animal_ = int.Parse(animal);
-            // Columns 7 and 8 become half the width and 2000 minus half the height, using integer
-            // division. For example, width 301 and height 500 give (150, 1750).
-            Vector2 size = new Vector2(int.Parse(s_width)/2, 2000-int.Parse(s_height)/2);
-            // Only the exact text "1" counts as flipped; "true" or " 1" give false.
-            bool flip_ = (flip == "1");
-
-            prod[num] = new ProductRelease(animal_type, name, prise, income_, level_, animal_, size, pos, flip_);
+            prod[num] = new ProductRelease(level, name, value, value_stone, interval, reward, pos, img_name, is_farm);
         }
         return prod;
     }
@@ -185,23 +167,18 @@ public class CsvManager {
     public static FarmLevelRelease[] ReadFarmLevelRelease() {
         const int maxi = 21;
         // 21 level slots, placed by 1-based number.
-        FarmLevelRelease[] BAry = new FarmLevelRelease[maxi];
+        FarmLevelRelease[] levels = new FarmLevelRelease[maxi];
         ArrayList lines = LoadCsvRows("Csv/Farm/jp_level");
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            string No = values[0];
-            string tap = values[1];
-            string cost = values[2];
-            string max = values[3];
-            
-            int num = int.Parse(No) - 1;
-            int t = int.Parse(tap);
-            BigInt c = StringToBigInt(cost);
-            int m = int.Parse(max);
+            int num = int.Parse(values[0]) - 1;
+            int battle_count = int.Parse(values[1]);
+            BigInt value = StringToBigInt(values[2]);
+            int stone_value = int.Parse(values[3]);
 
-            BAry[num] = new FarmLevelRelease(t, c, m);
+            levels[num] = new FarmLevelRelease(battle_count, value, stone_value);
         }
-        return BAry;
+        return levels;
     }
 
     //レイドリストの読み込み
@@ -238,9 +215,9 @@ public class CsvManager {
             string[] values = line.Split(new[] { ',' });
             
             string name = values[1];
-            string cost = values[2];
+            string desc = values[2];
 
-            shops[i] = new ShopItemList(name, cost);
+            shops[i] = new ShopItemList(name, desc);
             i++;
         }
 
@@ -250,18 +227,18 @@ public class CsvManager {
     //ショップのタップの読み込み
     static public ShopItemTap[] ReadShopItemTap()
     {
-        // Three tap entries in row order, reading the base value from column 1 and the second
-        // value from column 2.
+        // Three tap entries in row order, reading the stone cost from column 1 and the tap
+        // multiplier from column 2.
         ShopItemTap[] taps = new ShopItemTap[3];
         ArrayList lines = LoadCsvRows("Csv/BattleShop/tap");
 
         int i = 0;
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            int base_tap = int.Parse(values[1]);
-            int lltap = int.Parse(values[2]);
+            int stone = int.Parse(values[1]);
+            int k = int.Parse(values[2]);
 
-            taps[i] = new ShopItemTap(base_tap, lltap);
+            taps[i] = new ShopItemTap(stone, k);
             i++;
         }
 
@@ -279,10 +256,10 @@ public class CsvManager {
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
             
-            int base_time = int.Parse(values[1]);
-            int lltime = int.Parse(values[2]);
+            int stone = int.Parse(values[1]);
+            int m = int.Parse(values[2]);
 
-            times[i] = new ShopItemTime(base_time, lltime);
+            times[i] = new ShopItemTime(stone, m);
             i++;
         }
 
@@ -292,17 +269,17 @@ public class CsvManager {
     //召喚アイテムの読み込み
     static public SummonItem[] ReadRaidItemSummon()
     {
-        // Three summon entries in row order: cost from column 1 and sell count from column 2.
+        // Three summon entries in row order: stone cost from column 1 and percent from column 2.
         SummonItem[] item = new SummonItem[3];
         ArrayList lines = LoadCsvRows("Csv/RaidItem/summon_item");
 
         int i = 0;
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            int cost = int.Parse(values[1]);
-            int sellNum = int.Parse(values[2]);
+            int stone = int.Parse(values[1]);
+            int percent = int.Parse(values[2]);
 
-            item[i] = new SummonItem(cost, sellNum);
+            item[i] = new SummonItem(stone, percent);
             i++;
         }
 
@@ -320,12 +297,12 @@ public class CsvManager {
         int i = 0;
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
-            int defBoss = int.Parse(values[1]);
-            int num_min = int.Parse(values[2]);
-            int num_max = int.Parse(values[3]);
-            int cost = int.Parse(values[4]);
+            int stone = int.Parse(values[1]);
+            int powerup = int.Parse(values[2]);
+            int percent = int.Parse(values[3]);
+            int damage = int.Parse(values[4]);
 
-            item[i] = new BombItem(defBoss, num_min, num_max, cost);
+            item[i] = new BombItem(stone, powerup, percent, damage);
             i++;
         }
 
@@ -363,13 +340,13 @@ public class CsvManager {
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
 
-            int cost_bonus = int.Parse(values[1]);
-            BigInt need_gacha = StringToBigInt(values[2]);
-            BigInt money_in = StringToBigInt(values[3]);
-            BigInt attack_in = StringToBigInt(values[4]);
-            BigInt gacha_bonus = StringToBigInt(values[5]);
+            int count = int.Parse(values[1]);
+            BigInt small = StringToBigInt(values[2]);
+            BigInt middle = StringToBigInt(values[3]);
+            BigInt large = StringToBigInt(values[4]);
+            BigInt big = StringToBigInt(values[5]);
 
-            gacha[i] = new GachaLevel(cost_bonus, need_gacha, money_in, attack_in, gacha_bonus);
+            gacha[i] = new GachaLevel(count, small, middle, large, big);
             i++;
         }
 
@@ -378,8 +355,8 @@ public class CsvManager {
 
     //ガチャのキャラリスト
     static public GachaChara[] ReadGachaChara() {
-        // Twenty character slots in row order. Rarity in column 4 is kept as text, while the bonus
-        // goes through StringToBigInt.
+        // Twenty character slots in row order. Rarity in column 4 is kept as text, while the points
+        // to awaken go through StringToBigInt.
         GachaChara[] cgacha = new GachaChara[20];
         ArrayList lines = LoadCsvRows("Csv/Gacha/chara_list");
         int i = 0;
@@ -387,13 +364,13 @@ public class CsvManager {
         foreach (string line in lines) {
             string[] values = line.Split(new[] { ',' });
             
-            string name = values[1];
-            string file_name = values[2];
-            BigInt gacha_bonus = StringToBigInt(values[3]);
+            string pre_names = values[1];
+            string names = values[2];
+            BigInt pt = StringToBigInt(values[3]);
             string rarity = values[4];
-            float result_time = float.Parse(values[5]);
+            float rate = float.Parse(values[5]);
 
-            cgacha[i] = new GachaChara(name, file_name, gacha_bonus, result_time, rarity);
+            cgacha[i] = new GachaChara(pre_names, names, pt, rate, rarity);
             i++;
         }
 
