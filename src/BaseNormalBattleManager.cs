@@ -177,13 +177,13 @@ public abstract class BaseNormalBattleManager : BaseBattleManager
         float t_timer = 0;
         enemyClass.StopAnim();
 
-        Image[] tmp = new Image[2];
-        tmp[0] = enemyRect.GetComponent<Image>();
-        tmp[1] = enemyRect.transform.GetChild(0).GetComponent<Image>();
+        Image[] images = new Image[2];
+        images[0] = enemyRect.GetComponent<Image>();
+        images[1] = enemyRect.transform.GetChild(0).GetComponent<Image>();
 
         while (t_timer < 1.0f)
         {
-            foreach (Image img in tmp)
+            foreach (Image img in images)
                 img.color = new Color(1f, 1f, 1f, 1f - t_timer);
 
             t_timer += Time.deltaTime;

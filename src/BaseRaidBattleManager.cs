@@ -62,21 +62,21 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
     IEnumerator SummonEffect()
     {
         SummonItem[] si = CsvManager.ReadRaidItemSummon();
-        int[] indexss = SingletonMonoBehaviour<BossStateManager>.Instance.raid_item.index;
-        int count = (indexss[0] > 0 ? 1 : 0) + (indexss[1] > 0 ? 1 : 0);
+        int[] itemIndex = SingletonMonoBehaviour<BossStateManager>.Instance.raid_item.index;
+        int count = (itemIndex[0] > 0 ? 1 : 0) + (itemIndex[1] > 0 ? 1 : 0);
         Sprite[] texes = Resources.LoadAll<Sprite>("Sprites/Battle/Summon");
 
         if (count == 2)
         {
             summon.enabled = true;
             summon.sprite = texes[0];
-            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[indexss[0] - 1].percent / 100f * ((index == 0) ? 1f : 0.1f));
+            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[itemIndex[0] - 1].percent / 100f * ((index == 0) ? 1f : 0.1f));
             UpdateGage();
             yield return new WaitForSeconds(0.75f);
 
             summon.enabled = true;
             summon.sprite = texes[1];
-            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[indexss[1] - 1].percent / 100f * ((index == 1) ? 1f : 0.1f));
+            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[itemIndex[1] - 1].percent / 100f * ((index == 1) ? 1f : 0.1f));
             UpdateGage();
             yield return new WaitForSeconds(1.5f);
 
@@ -84,10 +84,10 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
         }
         else if (count == 1)
         {
-            int t_it = (indexss[0] > 0) ? 0 : 1;
+            int t_it = (itemIndex[0] > 0) ? 0 : 1;
             summon.enabled = true;
             summon.sprite = texes[t_it];
-            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[indexss[t_it] - 1].percent / 100f * ((index == t_it) ? 1f : 0.1f));
+            SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - si[itemIndex[t_it] - 1].percent / 100f * ((index == t_it) ? 1f : 0.1f));
             UpdateGage();
             yield return new WaitForSeconds(2.25f);
 
@@ -113,7 +113,7 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
 
     public IEnumerator AttackByBomb()
     {
-        int[] indexss = SingletonMonoBehaviour<BossStateManager>.Instance.raid_item.index;
+        int[] itemIndex = SingletonMonoBehaviour<BossStateManager>.Instance.raid_item.index;
 
         attack = SingletonMonoBehaviour<CharaStateManager>.Instance.CulNormalAttack();
 
@@ -122,10 +122,10 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
         for (int i = 0; i < 2; i++)
         {
             int tmp_i = 3 + i * 3;
-            if (indexss[tmp_i] > 0)
+            if (itemIndex[tmp_i] > 0)
             {
-                BombItem[] bombss = CsvManager.ReadRaidItemBomb(tmp_i - 2);
-                sum += bombss[indexss[tmp_i] - 1].powerup * ((index == (tmp_i + 1) % 2) ? 1f : 0.1f);
+                BombItem[] bombs = CsvManager.ReadRaidItemBomb(tmp_i - 2);
+                sum += bombs[itemIndex[tmp_i] - 1].powerup * ((index == (tmp_i + 1) % 2) ? 1f : 0.1f);
             }
         }
 
@@ -137,21 +137,21 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
         for (int i = 0; i < 2; i++)
         {
             int tmp_i = 4 + i * 3;
-            if (indexss[tmp_i] > 0)
+            if (itemIndex[tmp_i] > 0)
             {
-                BombItem[] bombss = CsvManager.ReadRaidItemBomb(tmp_i - 2);
-                SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - bombss[indexss[tmp_i] - 1].percent / 100f * ((index == tmp_i % 2) ? 1f : 0.1f));
+                BombItem[] bombs = CsvManager.ReadRaidItemBomb(tmp_i - 2);
+                SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.Mul(1f - bombs[itemIndex[tmp_i] - 1].percent / 100f * ((index == tmp_i % 2) ? 1f : 0.1f));
             }
         }
 
         for (int i = 0; i < 2; i++)
         {
             int tmp_i = 5 + i * 3;
-            if (indexss[tmp_i] > 0)
+            if (itemIndex[tmp_i] > 0)
             {
-                BombItem[] bombss = CsvManager.ReadRaidItemBomb(tmp_i - 2);
+                BombItem[] bombs = CsvManager.ReadRaidItemBomb(tmp_i - 2);
                 BigInt tmp = new BigInt(attack);
-                tmp.Mul(bombss[indexss[tmp_i] - 1].damage * ((index == (tmp_i + 1) % 2) ? 1f : 0.1f));
+                tmp.Mul(bombs[itemIndex[tmp_i] - 1].damage * ((index == (tmp_i + 1) % 2) ? 1f : 0.1f));
 
                 if (!SingletonMonoBehaviour<BossStateManager>.Instance.raid_boss_state.hp.CheckAndSub(tmp))
                 {

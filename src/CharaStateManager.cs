@@ -110,17 +110,17 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 	public void SetGachaBonus()
 	{
 
-		BigInt a = new BigInt(1,6);
+		BigInt border = new BigInt(1,6);
 
-		if(a.IsGreaterEqual(GameManager.Instance.p_state.gacha_bonus))
+		if(border.IsGreaterEqual(GameManager.Instance.p_state.gacha_bonus))
 		{
-			float b = GameManager.Instance.p_state.gacha_bonus.GetInt();
-			b *=0.01f;
+			float bonus_f = GameManager.Instance.p_state.gacha_bonus.GetInt();
+			bonus_f *=0.01f;
 
 			//すべてのステータスに告げる
 			foreach(CharaState state in chara)
 			{
-				state.SetCalculated(b);
+				state.SetCalculated(bonus_f);
 			}
 
 
@@ -129,12 +129,12 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 		}
 		else
 		{
-			BigInt c = new BigInt(GameManager.Instance.p_state.gacha_bonus);
-			c.Mul(0.01f);
+			BigInt bonus = new BigInt(GameManager.Instance.p_state.gacha_bonus);
+			bonus.Mul(0.01f);
 			//すべてのステータスに告げる
 			foreach(CharaState state in chara)
 			{
-				state.SetCalculated(c);
+				state.SetCalculated(bonus);
 			}
 		}
 	}

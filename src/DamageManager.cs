@@ -49,11 +49,11 @@ public class DamageManager : MonoBehaviour
         dmg.text = num.GetStr(true);
         // Font size is 64 divided by GetUpper, so a value of 2 gives 32.
         dmg.fontSize = (int)(64 / num.GetUpper());
-        float xxx = 0f;
-        while (xxx <= 0.5f)
+        float timer = 0f;
+        while (timer <= 0.5f)
         {
             dmg.rectTransform.anchoredPosition += Vector2.up * Time.deltaTime * 50f;
-            xxx += Time.deltaTime;
+            timer += Time.deltaTime;
             yield return 0;
         }
         dmg.gameObject.SetActive(false);

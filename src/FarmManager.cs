@@ -319,23 +319,23 @@ public class FarmManager : MonoBehaviour
         m.state = MapItemClass.State.Waiting;
         m.thumb.gameObject.SetActive(false);
 
-        // The total value is attack times reward, split evenly over b coins, each coin carrying
-        // one share.
-        BigInt tmp = new BigInt(SingletonMonoBehaviour<GameManager>.Instance.GetAttack());
-        tmp.Mul(pro_rel.reward);
+        // The total value is attack times reward, split evenly over coinCount coins, each coin
+        // carrying one share.
+        BigInt coinValue = new BigInt(SingletonMonoBehaviour<GameManager>.Instance.GetAttack());
+        coinValue.Mul(pro_rel.reward);
 
         // The coin count grows with the reward but is capped at 120; for example, reward 40 gives
-        // b = 50 and size = ln 50 ≈ 3.9, so coins scatter within x ±7.8 and y from -2.0 to 3.9
-        // around the plot.
-        int b = Mathf.Min((int)(pro_rel.reward * 1.25f), 120);
-        tmp.Mul(1f/b);
-        float size = Mathf.Log(b);
-        for (int i = 0; i < b; i++)
+        // coinCount = 50 and size = ln 50 ≈ 3.9, so coins scatter within x ±7.8 and y from -2.0 to
+        // 3.9 around the plot.
+        int coinCount = Mathf.Min((int)(pro_rel.reward * 1.25f), 120);
+        coinValue.Mul(1f/coinCount);
+        float size = Mathf.Log(coinCount);
+        for (int i = 0; i < coinCount; i++)
         {
             GameObject o = GlobalSpace.CreateObject(this.coin, m.transform);
             CoinClass c = o.GetComponent<CoinClass>();
             c.fm = this;
-            c.coin = tmp;
+            c.coin = coinValue;
             c.coinManager = cm;
             Vector2 pos = new Vector2(UnityEngine.Random.Range(-2f * size, 2f * size), UnityEngine.Random.Range(-0.5f * size, 1f * size));
             // The start timer is minus the distance from (0, 0.25·size) divided by 10, so coins
@@ -413,12 +413,12 @@ public class FarmManager : MonoBehaviour
 
 
     // コイン回収するとき呼ばれる（FarmManagerに渡したけど完全にCoinManagerの役割になってしまった）
-    public void CoinAdd(BigInt tmp)
+    public void CoinAdd(BigInt coin)
     {
         // Each collected coin adds its value to the player's money and to the combo, and refills
         // the combo timer to 5 seconds.
-        SingletonMonoBehaviour<GameManager>.Instance.AddMoney(tmp);
-        ComboMoney.Add(tmp);
+        SingletonMonoBehaviour<GameManager>.Instance.AddMoney(coin);
+        ComboMoney.Add(coin);
         ComboCount += 1;
         ComboTimer = 5f;
 
@@ -440,14 +440,14 @@ public class FarmManager : MonoBehaviour
     }
 
     // コンボ数とかの更新
-    private void ComboUpdate(bool flg)
+    private void ComboUpdate(bool isShown)
     {
         combo_count.text = ComboCount.ToString();
         combo_money.text = ComboMoney.GetStr(true, false);
 
-        // flg shows or hides the panels that hold both texts.
-        combo_count.transform.parent.gameObject.SetActive(flg);
-        combo_money.transform.parent.gameObject.SetActive(flg);
+        // Shows or hides the panels that hold both texts.
+        combo_count.transform.parent.gameObject.SetActive(isShown);
+        combo_money.transform.parent.gameObject.SetActive(isShown);
     }
 
     // 時間表示生成

@@ -83,12 +83,12 @@ public class GachaManager : MonoBehaviour
             brd[i].names.text = chara[i].names;
             if (evs[i].isEvl)
             {
-                brd[i].flg = true;
+                brd[i].isExchanged = true;
                 brd[i].stone.text = " - ";
             }
             else
             {
-                brd[i].flg = false;
+                brd[i].isExchanged = false;
                 brd[i].stone.text = chara[i].pt.GetStr(false, true);
                 brd[i].chara[1].color = new Color(0, 0, 0, 1);
             }
@@ -112,7 +112,7 @@ public class GachaManager : MonoBehaviour
         SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.GetStr(false, true) + " SP";
     }
 
-    bool flg;
+    bool isDrawing;
     public void OneGachaUse()
     {
         GachaUse(1);
@@ -126,10 +126,10 @@ public class GachaManager : MonoBehaviour
     {
         BigInt bigPoint = new BigInt(100);
         bigPoint.Mul(n);
-        if (flg || n < 1) return;
+        if (isDrawing || n < 1) return;
         if (SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.IsGreaterEqual(bigPoint))
         {
-            flg=true;
+            isDrawing=true;
             Debug.Log("aa");
             SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.Sub(bigPoint);
             SingletonMonoBehaviour<GachaResultManager>.Instance.isExist = true;
@@ -172,16 +172,16 @@ public class GachaManager : MonoBehaviour
 
             SingletonMonoBehaviour<SceneManager>.Instance.ChangeGacha();
         }
-        flg = false;
+        isDrawing = false;
     }
 
     public void Buy(int id)
     {
-        Debug.Log(brd[id].flg);
-        if (brd[id].flg) return;
+        Debug.Log(brd[id].isExchanged);
+        if (brd[id].isExchanged) return;
         if (SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.IsGreaterEqual(chara[id].pt))
         {
-            brd[id].flg = true;
+            brd[id].isExchanged = true;
             SingletonMonoBehaviour<GameManager>.Instance.p_state.RaidPoint.Sub(chara[id].pt);
             SingletonMonoBehaviour<CharaStateManager>.Instance.chara[id].isEvl = true;
             SingletonMonoBehaviour<CharaStateManager>.Instance.chara[id].evlRate = chara[id].rate;
@@ -195,9 +195,9 @@ public class GachaManager : MonoBehaviour
                 }
                 else
                 {
-                    BigInt backup = new BigInt(SingletonMonoBehaviour<GameManager>.Instance.p_state.gacha_bonus);
-                    backup.Mul(0.01f);
-                    SingletonMonoBehaviour<CharaStateManager>.Instance.chara[id].SetCalculated(backup);
+                    BigInt bonus = new BigInt(SingletonMonoBehaviour<GameManager>.Instance.p_state.gacha_bonus);
+                    bonus.Mul(0.01f);
+                    SingletonMonoBehaviour<CharaStateManager>.Instance.chara[id].SetCalculated(bonus);
                 }
             }
 

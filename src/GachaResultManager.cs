@@ -48,7 +48,7 @@ public class GachaResultManager : SingletonMonoBehaviour<GachaResultManager>
         gm.result[1].gameObject.SetActive(true);
         gm.result[1].count.text = SingletonMonoBehaviour<GameManager>.Instance.GetAttack().GetStr(false,false) + " /秒";
         {
-            BigInt bn = new BigInt();
+            BigInt bonus = new BigInt();
             for (int i = 2; i < 6; i++)
             {
                 if (count[i - 2] == 0) continue;
@@ -57,10 +57,10 @@ public class GachaResultManager : SingletonMonoBehaviour<GachaResultManager>
                 gm.result[i].count.text = "× " + count[i - 2].ToString();
                 gm.result[i].percent.text = num[i - 2].GetStr(false, true) + " %";
 
-                bn.Add(num[i - 2]);
+                bonus.Add(num[i - 2]);
             }
 
-            SingletonMonoBehaviour<GameManager>.Instance.p_state.gacha_bonus.Add(bn);
+            SingletonMonoBehaviour<GameManager>.Instance.p_state.gacha_bonus.Add(bonus);
             SingletonMonoBehaviour<CharaStateManager>.Instance.SetGachaBonus();
             SingletonMonoBehaviour<GameManager>.Instance.SetAttack();
             gm.result[1].percent.text = SingletonMonoBehaviour<GameManager>.Instance.GetAttack().GetStr(false, false) + " /秒";

@@ -9,12 +9,12 @@ public class OtherEnemyBoard : MonoBehaviour
 
 	public Sprite[] anime_tex {get; set;}
 
-	public void SetNewEnemy(int id, bool flg)
+	public void SetNewEnemy(int id, bool isBoss)
 	{
 		anime_tex = new Sprite[2];
 
 		string parent_path;
-		if (flg) {
+		if (isBoss) {
 			parent_path = "Sprites/Boss/boss" + id.ToString ();
 		} else {
 			parent_path = "Sprites/Enemy/teki" + id.ToString ();

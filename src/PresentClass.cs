@@ -20,10 +20,10 @@ public class PresentClass : MonoBehaviour
     public GameObject star;
 
     /// <summary>
-    /// flg starts the animation, isTame marks the squash and fade phases, and isDead makes Star
-    /// start only once.
+    /// isOpened starts the animation, isTame marks the squash and fade phases, and isDead makes
+    /// Star start only once.
     /// </summary>
-    private bool flg;
+    private bool isOpened;
     private bool isDead;
     private bool isTame;
     private Vector2 size;
@@ -38,7 +38,7 @@ public class PresentClass : MonoBehaviour
     public void Open()
     {
         Sound.PlaySe("smoke");
-        flg = true;
+        isOpened = true;
         size = rect.sizeDelta;
         StartCoroutine(changebutton());
 
@@ -55,7 +55,7 @@ public class PresentClass : MonoBehaviour
 
     private void Update()
     {
-        if (!flg)
+        if (!isOpened)
         {
             return;
         }

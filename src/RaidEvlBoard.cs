@@ -8,7 +8,7 @@ using UnityEngine.Events;
 public class RaidEvlBoard : MonoBehaviour
 {
     public int id;
-    public bool flg { get; set; } //true:交換済み
+    public bool isExchanged { get; set; } //true:交換済み
     public GachaManager gm;
     public Text names;
     public Text desc;

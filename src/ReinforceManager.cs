@@ -182,8 +182,8 @@ public class ReinforceManager : MonoBehaviour {
 		CharaState state = CharaStateManager.Instance.chara[i];
 		rf.lev.text = state.level.ToString();
 		rf.lim.text = state.limit.ToString();
-		int tmp = state.level;
-		int tmp_lim = state.limit;
+		int startLevel = state.level;
+		int startLimit = state.limit;
 		while(true) {
 			CharaReinforce rein = reinforce[i][state.limit - 1];
 			if(GameManager.Instance.GetMoney().IsGreaterEqual(state.price)) {
@@ -191,8 +191,8 @@ public class ReinforceManager : MonoBehaviour {
 					if(state.limit == reinforce[i].Length) break;
 					brd.isIkkatsu = false;
 					IkkatsuProce(i);
-					tmp = 1;
-					rf.lim.text = tmp_lim + "→" + state.limit.ToString();
+					startLevel = 1;
+					rf.lim.text = startLimit + "→" + state.limit.ToString();
 					yield return 0;
 				} else {
 					BuyProce(i);
@@ -200,7 +200,7 @@ public class ReinforceManager : MonoBehaviour {
 				if(state.level % 11 == 0) { //表示更新符
 					yield return 0;
 				}
-			rf.lev.text = tmp + "→" + state.level.ToString();
+			rf.lev.text = startLevel + "→" + state.level.ToString();
 			} else {
 				break;
 			}

@@ -24,19 +24,19 @@ public class RestTimeClass : MonoBehaviour
         {
             return;
         }
-        int tmp = interval - (int)(DateTime.Now.Subtract(product.pre_time)).TotalSeconds;
+        int rest = interval - (int)(DateTime.Now.Subtract(product.pre_time)).TotalSeconds;
         timer += Time.deltaTime;
-        if (tmp < 0 || timer > 5f)
+        if (rest < 0 || timer > 5f)
         {
             DestroyObject(gameObject);
         }
         // Above 100 minutes only whole minutes are shown: 7265 seconds gives "121分", while 125
         // seconds gives "02:05".
-        if (tmp > 100 * 60) {
-            text.text = string.Format("{0:000}分", tmp/60);
+        if (rest > 100 * 60) {
+            text.text = string.Format("{0:000}分", rest/60);
         }
         else {
-            text.text = string.Format("{0:00}:{1:00}", tmp / 60, tmp % 60);
+            text.text = string.Format("{0:00}:{1:00}", rest / 60, rest % 60);
         }
     }
 }

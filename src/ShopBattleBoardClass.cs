@@ -34,24 +34,24 @@ public class ShopBattleBoardClass : MonoBehaviour {
 		});
 	}
 
-	public void ButtonSetAAA() {
+	public void ButtonSetTime() {
 		buy.onClick.AddListener(()=> {
 			if(isProce) {
 				return;
 			}
 			isProce = true;
-			sb.BuyAAA();
+			sb.BuyTime();
 			Sound.PlaySe("Enter");
 		});
 	}
 
-	public void ButtonSetBBB() {
+	public void ButtonSetTap() {
 		buy.onClick.AddListener(()=> {
 			if(isProce) {
 				return;
 			}
 			isProce = true;
-			sb.BuyBBB();
+			sb.BuyTap();
 			Sound.PlaySe("Enter");
 		});
 	}

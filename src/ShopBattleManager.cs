@@ -66,8 +66,8 @@ public class ShopBattleManager : BaseShopManager
         time.sb = this;
         tap.sb = this;
 
-        time.ButtonSetAAA();
-        tap.ButtonSetBBB();
+        time.ButtonSetTime();
+        tap.ButtonSetTap();
 
         StartCoroutine(InitObjectNextFrame());
     }
@@ -188,7 +188,7 @@ public class ShopBattleManager : BaseShopManager
         InitObject();
     }
 
-    public void BuyAAA()
+    public void BuyTime()
     {
         time.isProce = false;
         if (!SingletonMonoBehaviour<GameManager>.Instance.SubStone(time_r[time_index].stone))
@@ -201,7 +201,7 @@ public class ShopBattleManager : BaseShopManager
         InitObject();
     }
 
-    public void BuyBBB()
+    public void BuyTap()
     {
         tap.isProce = false;
         if (!SingletonMonoBehaviour<GameManager>.Instance.SubStone(tap_r[tap_index].stone))

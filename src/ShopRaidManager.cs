@@ -22,24 +22,24 @@ public class ShopRaidManager : BaseShopManager
             bomb[i] = CsvManager.ReadRaidItemBomb(i + 1);
         }
 
-        GameObject item1 = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardKill");
-        GameObject item2 = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardDai");
-        GameObject[] item3 = new GameObject[3];
+        GameObject killPrefab = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardKill");
+        GameObject daiPrefab = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardDai");
+        GameObject[] bombPrefabs = new GameObject[3];
         for(int i = 0; i < 3; i++)
         {
-            item3[i] = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardBomb" + (i + 1).ToString());
+            bombPrefabs[i] = Resources.Load<GameObject>("Prefabs/Shop/ShopRaidBoardBomb" + (i + 1).ToString());
         }
 
         for(int i = 0; i < 2; i++)
         {
-            board[i] = GlobalSpace.CreateObject(item1, content).GetComponent<ShopRaidBoard>();
+            board[i] = GlobalSpace.CreateObject(killPrefab, content).GetComponent<ShopRaidBoard>();
             board[i].id = i;
             board[i].sr = this;
             board[i].AddBuy();
             board[i].bg.sprite = bg_tex[i];
         }
 
-        board[2] = GlobalSpace.CreateObject(item2, content).GetComponent<ShopRaidBoard>();
+        board[2] = GlobalSpace.CreateObject(daiPrefab, content).GetComponent<ShopRaidBoard>();
         board[2].id = 2;
         board[2].sr = this;
         board[2].AddBuy();
@@ -49,7 +49,7 @@ public class ShopRaidManager : BaseShopManager
             for(int j = 0; j < 3; j++)
             {
                 int index = (i + 1) * 3 + j;
-                board[index] = GlobalSpace.CreateObject(item3[j], content).GetComponent<ShopRaidBoard>();
+                board[index] = GlobalSpace.CreateObject(bombPrefabs[j], content).GetComponent<ShopRaidBoard>();
                 board[index].id = index;
                 board[index].sr = this;
                 board[index].AddBuy();

@@ -18,8 +18,8 @@ public class SuccessClass : MonoBehaviour
     [SerializeField] Text earnedMoney_text;
     private PopupFade popupFade;
 
-    private float x;
-    bool flg;
+    private float timer;
+    bool isSecondTex;
 
     private void Awake() {
         popupFade = new PopupFade(gameObject);
@@ -62,13 +62,13 @@ public class SuccessClass : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        x += Time.deltaTime;
-        if(x < 0.2f) return;
-        x = 0.0f;
+        timer += Time.deltaTime;
+        if(timer < 0.2f) return;
+        timer = 0.0f;
         // Alternates between the first two sprites loaded in Start, so the Success folder needs at
         // least two.
-        bg.sprite = tex[flg ? 1 : 0];
-        flg = !flg;
+        bg.sprite = tex[isSecondTex ? 1 : 0];
+        isSecondTex = !isSecondTex;
     }
 
     public void SetSuccessPopup(BigInt earnedMoney, bool canExtend = false)

@@ -296,12 +296,12 @@ public class TutorialManager : SingletonMonoBehaviour<TutorialManager>
 		OnTutorial(TutorialState.State.T6,0);
 	}
 
-	public void SetBlack(bool flg,int[] open)
+	public void SetBlack(bool isShown,int[] open)
 	{
-		//blackをすべてflgに合わせて表示切替する
+		//blackをすべてisShownに合わせて表示切替する
 		foreach(Image ii in black)
 		{
-			ii.gameObject.SetActive(flg);
+			ii.gameObject.SetActive(isShown);
 		}
 		//指定したのを表示しない
 		if(open == null)
