@@ -39,10 +39,10 @@ public abstract class BaseBattleCharaManager : MonoBehaviour
         StartCoroutine(GenerateCharactor());
         StartCoroutine(CountSummonFinish());
 
-        if (((float)Screen.width / (float)Screen.height) < 1.775f)
+        if (((float)Screen.width / Screen.height) < 1.775f)
         {
             parent.localScale = Vector3.one
-                * ((float)Screen.width / (float)Screen.height) / 1.775f;
+                * ((float)Screen.width / Screen.height) / 1.775f;
         }
     }
 

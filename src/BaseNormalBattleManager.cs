@@ -126,7 +126,7 @@ public abstract class BaseNormalBattleManager : BaseBattleManager
 
             // ホーム画面での成長中の合成依頼用に、次のボス情報を送っておく
             if (bossState.id == boss_manage.Length || boss_manage[bossState.id] == null) bossState.id--;
-            bossState.SetInitEnemy(boss_manage[(bossState.id) + 1 - 1]);
+            bossState.SetInitEnemy(boss_manage[bossState.id]);
 
             while (!isSuccessPressed)
             {

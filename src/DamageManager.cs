@@ -48,7 +48,7 @@ public class DamageManager : MonoBehaviour
         dmg.GetComponent<RectTransform>().anchoredPosition = vec / 6;
         dmg.text = num.GetStr(true);
         // Font size is 64 divided by GetUpper, so a value of 2 gives 32.
-        dmg.fontSize = (int)(64 / num.GetUpper());
+        dmg.fontSize = 64 / num.GetUpper();
         float timer = 0f;
         while (timer <= 0.5f)
         {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class GlobalSpace : MonoBehaviour {
 
 	public static GameObject CreateObject(GameObject prefab, Transform parent) {
-		GameObject ret = GameObject.Instantiate(prefab) as GameObject;
+		GameObject ret = GameObject.Instantiate(prefab);
 		ret.transform.SetParent(parent);
 		ret.name = prefab.name;
 		ret.transform.localScale = Vector3.one;

@@ -23,8 +23,7 @@ public class MessageManager : MonoBehaviour {
 
 	void Start(){
 		if(messageClassList.Count != 0){
-			string[] messages = new string[30];
-			messages = CsvManager.ReadMessage();
+			string[] messages = CsvManager.ReadMessage();
 			foreach (MessageClass m in messageClassList){
 				// Index is one-based: index 1 reads messages[0].
 				m.SetMessage(messages[m.index-1]);

@@ -24,6 +24,6 @@ public class OtherStageManager : BaseOtherManager
 		
 		int line = (stageNum - 1) / 8;
 		int space = (stageNum - 1) % 8;
-		icon.localPosition = (Vector2)new Vector2(40 + space * 112, -10 - line * 60);
+		icon.localPosition = new Vector2(40 + space * 112, -10 - line * 60);
 	}
 }

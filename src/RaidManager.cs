@@ -31,7 +31,7 @@ public class RaidManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        OnLine = Application.internetReachability == NetworkReachability.NotReachable ? false : true;
+        OnLine = Application.internetReachability != NetworkReachability.NotReachable;
         Sound.PlayBgm("raid");
         // 回復パネルpop up
         rrm.kaihuku.onClick.AddListener(() =>
@@ -348,7 +348,7 @@ public class RaidManager : MonoBehaviour
             if (itemIndex[point] > 0)
             {
                 BombItem[] data = CsvManager.ReadRaidItemBomb(point - 2);
-                constWkRate *= 1.00f - (data[itemIndex[point] - 1].percent / 100f) * (index != (point + 0) % 2 ? 0.1f : 1f);
+                constWkRate *= 1.00f - (data[itemIndex[point] - 1].percent / 100f) * (index != point % 2 ? 0.1f : 1f);
             }
         }
 
@@ -382,7 +382,7 @@ public class RaidManager : MonoBehaviour
         {
             if (itemIndex[i] != 0)
             {
-                constWkSummon *= 1 - (shoutaiData[itemIndex[i] - 1].percent / 100f) * (index != (i + 0) % 2 ? 0.1f : 1f);
+                constWkSummon *= 1 - (shoutaiData[itemIndex[i] - 1].percent / 100f) * (index != i % 2 ? 0.1f : 1f);
             }
         }
         return constWkSummon;

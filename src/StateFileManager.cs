@@ -65,8 +65,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	}
 
 	public DateTime LoadEndTime(){
-		DateTime data = this.Load<DateTime>("end_time");
-		return data;
+		return this.Load<DateTime>("end_time");
 	}
 
 	public void SaveTutorial(TutorialState data){
@@ -76,8 +75,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	public TutorialState LoadTutorial()
 	{
-		TutorialState data = this.Load<TutorialState>("tutorial");
-		return data;
+		return this.Load<TutorialState>("tutorial");
 	}
 
 	public void SavePlayerState(PlayerState data){
@@ -87,9 +85,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	public PlayerState LoadPlayerState()
 	{
-		PlayerState data = this.Load<PlayerState>("money");
-		if(data == null)return null;
-		else return data;
+		return this.Load<PlayerState>("money");
 	}
 
 	//キャラクターのﾃﾞｰﾀ書き込み
@@ -101,9 +97,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	//キャラクターのデータ読み込み
 	public CharaState[] LoadCharaState(){
-		var data = this.Load<CharaState[]>("chara_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<CharaState[]>("chara_state");
 	}
 
 	public void SaveExCharaState(){
@@ -113,9 +107,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	}
 	
 	public ExCharaState[] LoadExCharaState(){
-		var data = this.Load<ExCharaState[]>("ex_chara_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<ExCharaState[]>("ex_chara_state");
 	}
 
 	//ボスのデータ書き込み
@@ -127,9 +119,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	//ボスのデータ読み込み
 	public BossStateClass LoadBossState(){
-		var data = this.Load<BossStateClass>("boss_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<BossStateClass>("boss_state");
 	}
 
 	public void SaveRaidBossState(){
@@ -140,9 +130,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	//ﾚｲﾄﾞのデータ読み込み
 	public RaidBossStateClass LoadRaidBossState(){
-		var data = this.Load<RaidBossStateClass>("raid_boss_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<RaidBossStateClass>("raid_boss_state");
 	}
 	
 	//商品のデータ書き込み
@@ -154,9 +142,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	
 	//商品のデータ読み込み
 	public ProductState[] LoadProductState(){
-		var data = this.Load<ProductState[]>("product_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<ProductState[]>("product_state");
 	}
 	
 	public void SaveRaidItemState(){
@@ -166,9 +152,7 @@ public class StateFileManager : SingletonMonoBehaviour<StateFileManager>{
 	}
 	
 	public RaidItemState LoadRaidItemState(){
-		var data = this.Load<RaidItemState>("raid_item_state");
-		if(data == null)return null;
-		else return data;
+		return this.Load<RaidItemState>("raid_item_state");
 	}
 
 	// 保存した型だけを読み込む
