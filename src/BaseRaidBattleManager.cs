@@ -130,7 +130,7 @@ public abstract class BaseRaidBattleManager : BaseBattleManager
         }
 
         ExCharaState[] ex_chara = SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara;
-        for (int i = 0; i < 7; i++) sum += ex_chara[i].x_attack;
+        for (int i = 0; i < ex_chara.Length; i++) sum += ex_chara[i].x_attack;
 
         attack.Mul(sum);
 

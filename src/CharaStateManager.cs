@@ -32,7 +32,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 	//ステータスのリセットと初期化
 	public void ResetCharaState()
 	{
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < chara.Length; i++)
 		{
 			string place = "chara" + (i+1).ToString("D2");
 			//初期化
@@ -66,7 +66,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 		}
 		StateFileManager.Instance.SaveCharaState();
 
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < ex_chara.Length; i++)
 		{
 			ex_chara[i] = new ExCharaState(0,0);
 		}
@@ -86,7 +86,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 		BigInt cul = CulNormalAttack();
 		//戦士の攻撃×進化石
         int x_bonus = 1;
-		for (int i = 0; i < 7; i++)
+		for (int i = 0; i < ex_chara.Length; i++)
 		{
 			x_bonus += ex_chara[i].x_attack;
 		}
@@ -99,7 +99,7 @@ public class CharaStateManager : SingletonMonoBehaviour<CharaStateManager>
 	{
 		//戦士の攻撃を取得
 		BigInt cul = new BigInt();
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < chara.Length; i++)
 		{
 			cul.Add(chara[i].calculated);
 		}

@@ -75,7 +75,7 @@ public class GachaManager : MonoBehaviour
 
         var evs = SingletonMonoBehaviour<CharaStateManager>.Instance.chara;
         //ボード作成
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < brd.Length; i++)
         {
             brd[i] = GlobalSpace.CreateObject(board, contents).GetComponent<RaidEvlBoard>();
             brd[i].chara[0].sprite = atlasSprite.GetSprite( "chara" + (i + 1).ToString());

@@ -29,7 +29,7 @@ public class GachaResultManager : SingletonMonoBehaviour<GachaResultManager>
         isExist = false;
         count = new int[4];
         num = new BigInt[4];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < count.Length; i++)
         {
             count[i] = 0;
             num[i] = new BigInt();
@@ -64,7 +64,7 @@ public class GachaResultManager : SingletonMonoBehaviour<GachaResultManager>
             SingletonMonoBehaviour<CharaStateManager>.Instance.SetGachaBonus();
             SingletonMonoBehaviour<GameManager>.Instance.SetAttack();
             gm.result[1].percent.text = SingletonMonoBehaviour<GameManager>.Instance.GetAttack().GetStr(false, false) + " /秒";
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < count.Length; i++)
             {
                 count[i] = 0;
                 num[i] = new BigInt();

@@ -10,7 +10,7 @@ public class OtherBossManager : BaseOtherManager
 	{
 		GameObject resource = Resources.Load<GameObject>("Prefabs/Other/OtherBossBoard");
 		int now = SingletonMonoBehaviour<BossStateManager>.Instance.boss_state.id;
-		for (int i = 0; i < 21; i++) {
+		for (int i = 0; i < board_class.Length; i++) {
 			board_class[i] = GlobalSpace.CreateObject(resource, content).GetComponent<OtherEnemyBoard>();
 			board_class[i].SetNewEnemy(i + 1, true);
 			board_class[i].front.SetActive(false);

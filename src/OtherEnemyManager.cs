@@ -9,7 +9,7 @@ public class OtherEnemyManager : BaseOtherManager
 	void Start()
 	{
 		GameObject resource = Resources.Load<GameObject>("Prefabs/Other/OtherEnemyBoard");
-		for (int i = 0; i < 21; i++) {
+		for (int i = 0; i < board_class.Length; i++) {
 			board_class[i] = GlobalSpace.CreateObject(resource, content).GetComponent<OtherEnemyBoard>();
 			board_class[i].SetNewEnemy(i + 1, false);
 			board_class[i].front.SetActive(false);

@@ -17,7 +17,7 @@ public class ProductStateManager : SingletonMonoBehaviour<ProductStateManager>
 
 		ProductRelease[] cls = CsvManager.ReadProductRelease();
 		{
-			for(int i = 0;i < 107;i++)
+			for(int i = 0;i < this.product.Length;i++)
 			{
 				this.product[i] = new ProductState();
 				if(cls[i].value_stone == 0 && cls[i].value.IsEqual(new BigInt()))

@@ -328,7 +328,7 @@ public class RaidManager : MonoBehaviour
         /*エクストラキャラクターによるステータスの増加*/
         ExCharaState[] ex_states = SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara;
         //計算
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < ex_states.Length; i++)
         {
             wkAttack += ex_states[i].x_attack;
         }

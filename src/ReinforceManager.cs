@@ -57,7 +57,7 @@ public class ReinforceManager : MonoBehaviour {
 		time.text = (GameManager.Instance.p_state.continue_minutes / 60f).ToString(); 
 
 		GameObject board_master = Resources.Load<GameObject>("Prefabs/Reinforce/board");
-		for (int i = 0; i < 20; ++i) {
+		for (int i = 0; i < board_class.Length; ++i) {
 			CharaState chr = CharaStateManager.Instance.chara[i];
 			reinforce[i] = CsvManager.ReadCharaReinforce("chara" + (i+1).ToString("D2"));
 			board_class[i] = GlobalSpace.CreateObject(board_master,content).GetComponent<ReinforceBoardClass>();
@@ -91,7 +91,7 @@ public class ReinforceManager : MonoBehaviour {
 	}
 
 	public void UpdateAll() {
-		for (int i = 0; i < 20; ++i) {
+		for (int i = 0; i < board_class.Length; ++i) {
 			CharaState chr = CharaStateManager.Instance.chara[i];
 			ReinforceBoardClass brd = board_class[i];
 			if(chr.limit == 0) {
@@ -343,7 +343,7 @@ public class ReinforceManager : MonoBehaviour {
 	#endregion
 
 	void Update () {
-		for(int i = 0; i < 20; ++i) {
+		for(int i = 0; i < board_class.Length; ++i) {
 			if(GameManager.Instance.GetMoney().IsGreaterEqual(CharaStateManager.Instance.chara[i].price)) {
 				board_class[i].enable.SetActive(false);
 			} else {
@@ -352,7 +352,7 @@ public class ReinforceManager : MonoBehaviour {
 		}
 
 		if(Input.GetKeyUp(KeyCode.E)) {
-			for(int i = 0; i < 20; ++i) {
+			for(int i = 0; i < board_class.Length; ++i) {
 				if(CharaStateManager.Instance.chara[i].limit > 0) StartCoroutine("IkkatsuLoop", i);
 			}
 		}

@@ -91,7 +91,7 @@ public class ShopBattleManager : BaseShopManager
             bo.sb = this;
             bo.id = i;
 
-            if(state.limit == 5)
+            if(state.limit == reinforce[i].Length)
             {
                 bo.present.text = "現在：" + reinforce[i][state.limit - 1].x_attack + "倍";
                 bo.limit.text = state.limit.ToString();
@@ -118,7 +118,7 @@ public class ShopBattleManager : BaseShopManager
         tap.names.text = s_list[1].names;
         tap.dest.text = s_list[1].desc;
 
-        if(time_index == 5)
+        if(time_index == time_r.Length)
         {
             time.present.text = "現在：" + time_r[time_index - 1].m.ToString();
             time.limit.text = time_index.ToString();
@@ -140,7 +140,7 @@ public class ShopBattleManager : BaseShopManager
         }
         time.icon.sprite = icon_tex[0];
 
-        if(tap_index == 3)
+        if(tap_index == tap_r.Length)
         {
             tap.present.text = "現在：" + tap_r[tap_index - 1].k.ToString();
             tap.limit.text = tap_index.ToString();
@@ -165,13 +165,13 @@ public class ShopBattleManager : BaseShopManager
 
     private void Update()
     {
-        for(int i = 0; i < 7; i++)
+        for(int i = 0; i < board_class.Length; i++)
         {
-            board_class[i].buy.gameObject.SetActive(SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara[i].limit != 5);
+            board_class[i].buy.gameObject.SetActive(SingletonMonoBehaviour<CharaStateManager>.Instance.ex_chara[i].limit != reinforce[i].Length);
         }
 
-        time.buy.gameObject.SetActive(time_index != 5);
-        tap.buy.gameObject.SetActive(tap_index != 3);
+        time.buy.gameObject.SetActive(time_index != time_r.Length);
+        tap.buy.gameObject.SetActive(tap_index != tap_r.Length);
     }
 
     public void Buy(int id)

@@ -75,7 +75,7 @@ public class ShopFarmManager : BaseShopManager
 			}
 		}
 
-		if (SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel == 21)
+		if (SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel == farm_level.Length)
 		{
 			if (level_board == null) return;
 			Destroy(level_board.gameObject);
@@ -98,7 +98,7 @@ public class ShopFarmManager : BaseShopManager
 
 	private void Update()
 	{
-		for (int i = 0; i < 107; i++)
+		for (int i = 0; i < board_class.Length; i++)
 		{
 			if (board_class[i] == null) continue;
 			board_class[i].black.SetActive(!SingletonMonoBehaviour<GameManager>.Instance.GetMoney().IsGreaterEqual(release[i].value));
@@ -138,7 +138,7 @@ public class ShopFarmManager : BaseShopManager
 	{
 		FarmLevelRelease fr = farm_level[SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel];
 		SingletonMonoBehaviour<GameManager>.Instance.SubMoney(fr.value);
-		if (++SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel == 21)
+		if (++SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel == farm_level.Length)
 		{
 			Destroy(level_board.gameObject);
 			level_board = null;
@@ -158,7 +158,7 @@ public class ShopFarmManager : BaseShopManager
 			level_board.value.text = farm_level[SingletonMonoBehaviour<GameManager>.Instance.p_state.FarmLevel].value.GetStr(false, false);
 		}
 
-		for (int i = 0; i < 107; i++)
+		for (int i = 0; i < board_class.Length; i++)
 		{
 			if (board_class[i] == null) continue;
 			Destroy(board_class[i].gameObject);

@@ -17,7 +17,7 @@ public class ShopRaidManager : BaseShopManager
 
         muso = CsvManager.ReadRaidItemDairanto();
         summon = CsvManager.ReadRaidItemSummon();
-        for(int i = 0; i < 6; i++)
+        for(int i = 0; i < bomb.Length; i++)
         {
             bomb[i] = CsvManager.ReadRaidItemBomb(i + 1);
         }
@@ -95,7 +95,7 @@ public class ShopRaidManager : BaseShopManager
             board[2].money.text = "-";
         }
 
-        for (int i = 3; i < 9; i++)
+        for (int i = 3; i < board.Length; i++)
         {
             if (index[i] != 3)
             {

@@ -62,7 +62,7 @@ public class ShopTabManager : MonoBehaviour
 
         int ind = (int)state;
 
-        if(ind == 3)
+        if(ind == (int)SceneManager.SHOP_STATE.S_PAYMENT)
         {
             return;
         }

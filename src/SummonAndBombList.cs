@@ -100,7 +100,7 @@ public class RaidItemState {
 	
 	public RaidItemState() {
 		index = new int[9];
-		for(int i = 0; i < 9; ++i) {
+		for(int i = 0; i < index.Length; ++i) {
 			index[i] = 0;
 		}
 	}

@@ -30,7 +30,7 @@ public class TabManager : SingletonMonoBehaviour<TabManager>{
 			btn[i].GetComponent<Image>().sprite = off_tex[i];
 		}
 		int ton = (int)state;
-		if(state == SceneManager.STATE.RAID_BATTLE)ton = 3;
+		if(state == SceneManager.STATE.RAID_BATTLE)ton = (int)SceneManager.STATE.RAID;
 		btn[ton].GetComponent<Image>().sprite = on_tex[ton];
 
 		if(state == SceneManager.STATE.BATTLE || state == SceneManager.STATE.REINFORCE || state == SceneManager.STATE.SHOP){
