@@ -1,4 +1,4 @@
-// The battle (J05) and the raid battle (J08) through their scenes, and the rules they rest on.
+// The battle and the raid battle through their scenes, and the rules they rest on.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The UI components at work in the scenes that hold them (J18).
+// The UI components at work in the scenes that hold them.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;

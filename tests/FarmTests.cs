@@ -1,4 +1,4 @@
-// The farm (J04): harvests with coins and combo, gift boxes, time left, ripening, and what sells together.
+// The farm: harvests with coins and combo, gift boxes, time left, ripening, and what sells together.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// The gacha screen (J09): draws with their results and bonus, the level step, awakening and back.
+// The gacha screen: draws with their results and bonus, the level step, awakening and back.
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;

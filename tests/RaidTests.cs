@@ -1,4 +1,4 @@
-// The raid page (J07) with the ranking server, 無双斬's loop, stamina refill, the server down.
+// The raid page with the ranking server, 無双斬's loop, stamina refill, the server down.
 using System;
 using System.Diagnostics;
 using System.Linq;

@@ -1,4 +1,4 @@
-// The records screens (J14): stage, character ranking, enemies, bosses and daily earnings.
+// The records screens: stage, character ranking, enemies, bosses and daily earnings.
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

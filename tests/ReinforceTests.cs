@@ -1,4 +1,4 @@
-// The training screen (J06): buying, levelling, limit breaks, the bulk loop and the held buy button.
+// The training screen: buying, levelling, limit breaks, the bulk loop and the held buy button.
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// The four shops (J10 to J13) through their scenes, the billing results, and the shops' refusals.
+// The four shops through their scenes, the billing results, and the shops' refusals.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// First and returning starts, idle income and saving, the title's tools and the tab bar (J01, J02, J03, J16, J17).
+// First and returning starts, idle income and saving, the title's tools and the tab bar.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

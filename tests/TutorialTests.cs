@@ -1,4 +1,4 @@
-// The tutorial from a first start to its end, its resume from a saved step, and its skip (J15).
+// The tutorial from a first start to its end, its resume from a saved step, and its skip.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
